@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NewGameCancelButton : MonoBehaviour
+{
+	void OnMouseUp()
+	{
+		StateManager.DisableState("NewSaveGameDialog");
+	}
+}

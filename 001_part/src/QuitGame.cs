@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QuitGame : MonoBehaviour
+{
+	void OnMouseUp()
+	{
+		Application.Quit();
+	}
+}

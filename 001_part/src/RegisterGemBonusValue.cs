@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RegisterGemBonusValue : MonoBehaviour
+{
+	void Start()
+	{
+		GemPickup.GemBonusValue = transform.gameObject.guiText;
+	}
+}

@@ -1,0 +1,149 @@
+using UnityEngine;
+using System.Collections;
+
+public class SceneFader : MonoBehaviour
+{
+	public GUITexture	TargetGUITexture;
+	public float		TextureDepth;
+	public TweeningTypes FadeType;
+	public Color		BeginColor;
+	public Color		EndColor;
+	public bool			FadeOnStart;
+	public bool			DisableCoverOnFinish;
+	public float		FadeDelay;
+	public float		FadeDuration;
+	public bool			FadeSceneAudio;
+	public float		BeginVolume;
+	public float		EndVolume;
+	public string		FadeAudioList;
+
+	private GUITexture t;
+	private bool isFading = false;
+
+	public bool IsFading
+	{
+		get { return isFading; }
+	}
+
+	static	SceneFader		instance;
+
+	public event SceneFadeEventHandler SceneFadeBegin;
+	public event SceneFadeEventHandler SceneFadeEnd;
+
+	#region Class Properties
+
+	public static SceneFader Instance
+	{
+		get { return instance; }
+	}
+
+	#endregion
+
+	private void Awake()
+	{
+		instance = this;
+	}
+
+	// Use this for initialization
+	void Start()
+	{
+		t = TargetGUITexture;
+
+		t.transform.position = new Vector3(t.transform.position.x, t.transform.position.y, TextureDepth);
+		t.transform.localScale = new Vector3(100.0f, 100.0f, 100.0f);
+		t.texture = new Texture2D(32, 32, TextureFormat.RGB24, false) as Texture;
+
+		((GUITexture)t).color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
+		((GUITexture)t).enabled = false;
+
+		if (FadeOnStart)
+		{
+			Fade(FadeDirections.Forward);
+		}
+	}
+
+	public void Fade( FadeDirections direction )
+	{
+		if (t != null)
+		{
+			StartCoroutine("BeginFade", direction);
+		}
+	}
+
+	public void Stop()
+	{
+		isFading = false;
+	}
+
+	private IEnumerator BeginFade( FadeDirections direction )
+	{
+		if (SceneFadeBegin != null)
+		{
+			SceneFadeBegin(this, Time.time);
+		}
+
+		((GUITexture)t).enabled = true;
+
+		Color beginColor = (direction == FadeDirections.Forward ? BeginColor : EndColor);
+		Color endColor = (direction == FadeDirections.Forward ? EndColor : BeginColor);
+
+		((GUITexture)t).color = new Color(beginColor.r, beginColor.g, beginColor.b, beginColor.a);
+
+		float time = 0.0f;
+		float elapsed = 0.0f;
+
+		float redDiff = endColor.r - beginColor.r;
+		float greenDiff = endColor.g - beginColor.g;
+		float blueDiff = endColor.b - beginColor.b;
+		float alpaDiff = endColor.a - beginColor.a;
+
+		float redCurrent = 0.0f;
+		float greenCurrent = 0.0f;
+		float blueCurrent = 0.0f;
+		float alphaCurrent = 0.0f;
+
+		isFading = true;
+
+		if (FadeSceneAudio)
+		{
+			float beginningLevel = (direction == FadeDirections.Forward ? BeginVolume : EndVolume);
+			float endLevel = (direction == FadeDirections.Forward ? EndVolume : BeginVolume);
+			AudioManager.Fade( beginningLevel, endLevel, FadeDuration, FadeAudioList );
+		}
+		
+		while (isFading && (t.color.r != endColor.r || t.color.g != endColor.g
+			|| t.color.b != endColor.b || t.color.a != endColor.a))
+		{			
+			time += Time.deltaTime;
+			elapsed = time - FadeDelay;
+
+			if (elapsed > FadeDuration)
+			{
+				elapsed = FadeDuration;
+			}
+
+			if (time >= FadeDelay)
+			{
+				redCurrent = Tweening.Tween(FadeType, elapsed, beginColor.r, redDiff, FadeDuration);
+				greenCurrent = Tweening.Tween(FadeType, elapsed, beginColor.g, greenDiff, FadeDuration);
+				blueCurrent = Tweening.Tween(FadeType, elapsed, beginColor.b, blueDiff, FadeDuration);
+				alphaCurrent = Tweening.Tween(FadeType, elapsed, beginColor.a, alpaDiff, FadeDuration);
+				t.color = new Color(redCurrent, greenCurrent, blueCurrent, alphaCurrent);
+			}
+
+			yield return 0;
+		}
+
+		isFading = false;
+
+		if (DisableCoverOnFinish)
+		{
+			((GUITexture)t).enabled = false;
+		}
+
+		if (SceneFadeEnd != null)
+		{
+			SceneFadeEnd(this, Time.time);
+		}
+	}
+}

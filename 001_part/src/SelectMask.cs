@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SelectMask : MonoBehaviour
+{
+	public bool Reverse;
+	
+	void OnMouseDown()
+	{
+		MaskManager.GetNextMask(Reverse);
+	}
+}

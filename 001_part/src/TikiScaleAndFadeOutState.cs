@@ -1,0 +1,118 @@
+/*
+ * Extends the base intro with a hold and a fade-out, after which the object disables its own
+ * state. The coroutine runs four phases in order, each timed by the shared time field reset to
+ * zero: grow with fade-in, bounce back, wait StayOnScreen seconds, then fade out over
+ * OutroDuration. Finally it asks StateManager to disable the state by Name.
+ */
+using UnityEngine;
+using System.Collections;
+
+public class TikiScaleAndFadeOutState : TikiScaleAndFadeState {
+
+	public float StayOnScreen = 4.0f;			/*!< Time after opening effect is completed, for what the objects stay on the screen.*/
+	public float OutroDuration = 0.5f;		/*!< Duration of closing effect.		*/
+
+	/*! Controlls scaling and fading of the objects. */
+	protected override IEnumerator StartEffect () {
+
+		// Unlike the base, time is cleared first, so a re-activation replays the full intro
+		// instead of starting at the value left by the outro.
+		time = 0.0f;
+
+		float yoyoValue = EndScale + BounceAmount;
+
+		while (time < IntroDuration) 
+		{
+			time += Time.deltaTime;
+			
+			float t = Tweening.Tween (TweeningTypes.EaseInQuadratic,time,StartScale, yoyoValue - StartScale,IntroDuration);
+			
+			transform.localScale = new Vector3(t,t,t);
+			
+			float fd = Tweening.Tween (TweeningTypes.EaseInOutQuadratic,time,0.0f,0.5f,IntroDuration);
+			
+			Component[] comp = transform.gameObject.GetComponentsInChildren(typeof(GUITexture));
+			
+			for(int i = 0, length = comp.Length; i < length; i ++){
+				
+				GUITexture guiText = (GUITexture)comp[i];
+				if(guiText.tag != "NoFade"){
+					guiText.color = new Color(guiText.color.r,guiText.color.g,guiText.color.b,fd);
+				}
+			}
+			
+			fd = Tweening.Tween (TweeningTypes.EaseInOutQuadratic,time,0.0f,1.0f,IntroDuration);
+			
+			Component[] tex = transform.gameObject.GetComponentsInChildren(typeof(GUIText));
+			
+			for(int i = 0, length = tex.Length; i < length; i ++){
+				
+				GUIText guiText = (GUIText)tex[i];
+				
+				if(guiText.tag != "NoFade"){
+					guiText.material.color = new Color(guiText.material.color.r,guiText.material.color.g,guiText.material.color.b,fd);
+				}
+			}
+			
+			yield return 0;
+		}
+
+		time = 0.0f;
+
+		while (time < BounceBackDuration)
+		{
+			time += Time.deltaTime;
+
+			float t = Tweening.Tween (TweeningTypes.EaseOutQuadratic,time,yoyoValue, -BounceAmount,BounceBackDuration);
+			
+			transform.localScale = new Vector3(t,t,t);
+			
+			yield return 0;
+		}
+	
+		time = 0.0f;
+		
+		// Only lets time pass; nothing changes on screen during this hold.
+		while (time < StayOnScreen)
+		{
+			time += Time.deltaTime;
+			yield return 0;
+		}
+
+		time = 0.0f;
+		
+		while (time < OutroDuration) 
+		{
+			time += Time.deltaTime;
+
+			// Alpha runs from 0.5 down to 0 for both GUITextures and GUITexts, so GUITexts start
+			// the outro at half alpha after ending the intro at full; NoFade tags are not checked
+			// here, so every child fades.
+			float fd = Tweening.Tween (TweeningTypes.EaseInOutQuadratic,time,0.5f,-0.5f,OutroDuration);
+		
+			Component[] comp = transform.gameObject.GetComponentsInChildren(typeof(GUITexture));
+
+			for(int i = 0, length = comp.Length; i < length; i ++){
+
+					GUITexture guiText = (GUITexture)comp[i];
+					guiText.color = new Color(guiText.color.r,guiText.color.g,guiText.color.b,fd);
+			}
+
+			Component[] tex = transform.gameObject.GetComponentsInChildren(typeof(GUIText));
+
+			for(int i = 0, length = tex.Length; i < length; i ++){
+				
+				GUIText guiText = (GUIText)tex[i];
+				guiText.material.color = new Color(guiText.material.color.r,guiText.material.color.g,guiText.material.color.b,fd);
+				
+			}
+
+			yield return 0;
+		}
+
+		// Stops the coroutine by the same name Activate used to start it, then hides the state
+		// through StateManager.
+		StopCoroutine("StartEffect");
+		StateManager.DisableState(Name);
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class TriggerGameSave : MonoBehaviour
+{
+	/// <summary>
+	/// Triggered when a mouse up event is sent out (when the user lets go of the mouse)
+	/// </summary>
+	void OnMouseUp()
+	{
+		SaveGameManager.SaveGame();
+	}
+	
+	void Update()
+	{
+		if (TikiGamePlayManager.Instance != null)
+		{
+			transform.active = TikiGamePlayManager.Instance.ShotState == ShotStates.Aiming;
+		}
+	}
+}
