@@ -169,7 +169,7 @@ public class EndScreenManager : MonoBehaviour
 		while ((elapsedTime += Time.deltaTime) < RotateDuration)
 		{
 			// Smooth out the rotation
-			speed = Tweening.Tween(TweeningTypes.EaseInEaseOutQuadratic, elapsedTime, StartRotationSpeed, EndRotationSpeed - StartRotationSpeed, RotateDuration);
+			speed = Tweening.Tween(TweeningTypes.EaseInOutQuadratic, elapsedTime, StartRotationSpeed, EndRotationSpeed - StartRotationSpeed, RotateDuration);
 			if (rotater != null)
 			{
 				rotater.VelocityX = rotater.VelocityY = speed;

@@ -11,6 +11,17 @@ public class MaskManager:MonoBehaviour {
     protected Vector3 MaskIconScale;
     protected Vector3 MaskBallScale;
 
+    void Awake()
+    {
+        instance = this;
+        if(MaskIcon!=null) {
+            MaskIconScale = MaskIcon.transform.localScale;
+        }
+        if(TikiLevelManager.Instance!=null && TikiLevelManager.Instance.GolfBallNormal!=null) {
+            MaskBallScale = TikiLevelManager.Instance.GolfBallNormal.transform.Find("mask").localScale;
+        }
+    }
+
     public static int CurrentMaskId
     {
         get {return currentMaskId;}

@@ -6,6 +6,18 @@ public class Rotater : MonoBehaviour
 	public bool RotateOnStart = true;
 	public Vector3 AppliedRotation;
 	
+	public float VelocityX
+	{
+		get { return AppliedRotation.x; }
+		set { AppliedRotation.x = value; }
+	}
+	
+	public float VelocityY
+	{
+		get { return AppliedRotation.y; }
+		set { AppliedRotation.y = value; }
+	}
+	
 	// Use this for initialization
 	void Start() 
 	{

@@ -36,6 +36,21 @@ public class Stroke
 	
 	#region Properties
 	
+	/// <summary>
+	/// The first player's total score in the current session; 0 while there is no session or player.
+	/// </summary>
+	public static int score1
+	{
+		get
+		{
+			if (GameManager.Instance == null || GameManager.Instance.CurrentSession == null || GameManager.Instance.CurrentSession.Players.Count == 0)
+			{
+				return 0;
+			}
+			return ((Player)GameManager.Instance.CurrentSession.Players[0]).TotalScore;
+		}
+	}
+	
 	[XmlIgnore]
 	public float Duration
 	{

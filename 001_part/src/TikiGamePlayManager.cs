@@ -206,7 +206,7 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
 		}
 		isPlaying = true;
         shotState = ShotStates.Aiming;
-		foreach(Player p in GameManager.Instance.CurrentSession.Players)
+		foreach(TikiPlayer p in GameManager.Instance.CurrentSession.Players)
 		{
 			if (p.Ball != null)
 			{
@@ -885,7 +885,7 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
             {
                 EndShot(ball);
                 player.Ball.State = GolfBallStates.HiddenWithMask;
-				player.MaskState = player.CurrentScore.Value > ((Hole)GameManager.Instance.CurrentSession.CurrentLevel).Par ? MaskStates.Mad : MaskStates.Happy;
+				player.MaskState = player.CurrentScore.Value > ((Hole)GameManager.Instance.CurrentSession.CurrentLevel).Par ? MaskStates.FinishedBad : MaskStates.FinishedGood;
 				Vector3 prevPos = new Vector3(player.CurrentStroke.StartPosition.X, player.CurrentStroke.StartPosition.Y, player.CurrentStroke.StartPosition.Z);
 				if(player.CurrentScore.Value <= ((Hole)GameManager.Instance.CurrentSession.CurrentLevel).Par)
 				{
