@@ -146,9 +146,6 @@ public class AudioManager : MonoBehaviour {
 		float duration = (float)localArgs[2];
 		string fadeList = (string)localArgs[3];
 		
-		// This is the change in volume, taken from the values as they were passed, before the
-		// clamping below; begin 0 and end 1 give 1.
-		float currentVolume = endVolume-beginVolume;
 		float currentTime = 0;
 		float currentfadeVolume = beginVolume;
 		
@@ -168,6 +165,10 @@ public class AudioManager : MonoBehaviour {
 		{
 			endVolume = 0;
 		}
+		
+		// The change in volume, taken from the clamped values so the tween ends on endVolume;
+		// begin 0 and end 1 give 1.
+		float currentVolume = endVolume-beginVolume;
 		
 		//parser dos audios requeridos
 		AudioEntry[] audioList = GetAudioEntryList(fadeList);

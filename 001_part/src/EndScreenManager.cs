@@ -147,6 +147,7 @@ public class EndScreenManager : MonoBehaviour
 		rotater = (Rotater)smoothFollow.GetComponent(typeof(Rotater));
 		
 		// Update the smooth follow component to follow our target
+		smoothFollow.target = CameraTarget;
 		float elapsedTime = 0.0f;
 
 		// Turn the camera around
@@ -206,7 +207,7 @@ public class EndScreenManager : MonoBehaviour
 							SecondPlaceForceField.gameObject.active = true;
 						}
 						secondPlace.Ball.Model.transform.position = new Vector3(secondPlace.Ball.Model.transform.position.x, secondPlace.Ball.Model.transform.position.y + BoostAmount, secondPlace.Ball.Model.transform.position.z);
-						addedBall += 1;
+						addedBall += 2;
 						elapsedTime = 0.0f;
 					}
 					else {

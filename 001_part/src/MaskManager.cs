@@ -89,7 +89,7 @@ public class MaskManager:MonoBehaviour {
 
     public static void SetMaskState(TikiPlayer player,MaskStates state)
     {
-        if(TikiGamePlayManager.Instance!=null && TikiGamePlayManager.Instance.IsPlaying) {
+        if((TikiGamePlayManager.Instance!=null && TikiGamePlayManager.Instance.IsPlaying) || EndScreenManager.IsEnd) {
             Transform maskTransform=null;
              float maskScale;
              switch(state) {
