@@ -202,22 +202,10 @@ public static class Scenes
 		Boot().GetComponent<TikiLevelManager>().GolfBallNormal = BallPrefab();
 		foreach (int id in maskIds)
 		{
-			MaskData mask = new GameObject("Mask " + id).AddComponent<MaskData>();
-			mask.MaskId = id;
-			mask.NormalTexture = new Texture2D(1, 1);
-			mask.HitTexture = new Texture2D(1, 1);
-			mask.FrownTexture = new Texture2D(1, 1);
-			mask.SmileTexture = new Texture2D(1, 1);
-			mask.BallTexture = new Texture2D(1, 1);
-			mask.HitAudio = new AudioClip();
-			mask.HappyAudio = new AudioClip();
+			Mask(id);
 		}
-		new GameObject("Mask Manager").AddComponent<MaskManager>();
-		GameObject rig = new GameObject("Complete Camera Rig");
-		rig.AddComponent<SmoothFollow>();
-		rig.AddComponent<Rotater>();
-		rig.AddComponent<Camera>();
-		rig.AddComponent<RegisterMainCamera>();
+		Make("Mask Manager", null, typeof(MaskManager));
+		Make("Complete Camera Rig", null, typeof(SmoothFollow), typeof(Rotater), typeof(Camera), typeof(RegisterMainCamera));
 		EndScreenManager end = new GameObject("End Screen Manager").AddComponent<EndScreenManager>();
 		end.CameraTarget = new GameObject("Camera Target").transform;
 		end.FirstPlacePosition = new Vector3(0, 1, 0);
@@ -253,43 +241,4 @@ public static class Scenes
 		register.RegisteredName = registeredName;
 		return source;
 	}
-
-	#region Ball prefab (GolfBallNormal)
-
-	/// <summary>
-	/// The GolfBallNormal prefab: the ball's root with its physics and behaviours, and the children
-	/// the game finds by name.
-	/// </summary>
-	public static GameObject BallPrefab()
-	{
-		GameObject root = new GameObject("GolfBallNormal");
-		Func<string, GameObject> child = name =>
-		{
-			GameObject made = new GameObject(name);
-			made.transform.parent = root.transform;
-			return made;
-		};
-		root.AddComponent<Rigidbody>();
-		root.AddComponent<SphereCollider>();
-		root.AddComponent<GolfBallEvents>();
-		root.AddComponent<MouseLook>();
-		root.AddComponent<GolfBallReplayTarget>();
-		root.AddComponent<ParticleEmitter>();
-		GameObject ball = child("ball");
-		ball.AddComponent<AudioSource>();
-		ball.AddComponent<SpinBall>();
-		ball.AddComponent<MeshRenderer>();
-		GameObject mask = child("mask");
-		mask.AddComponent<BillboardMask>();
-		mask.AddComponent<MeshRenderer>();
-		new GameObject("ballShadow").transform.parent = child("shadow").transform;
-		child("guide");
-		child("ghost");
-		child("flames").AddComponent<TrailRenderer>();
-		child("SuperBounce");
-		EngineLoop.MakePrefab(root);
-		return root;
-	}
-
-	#endregion
 }
