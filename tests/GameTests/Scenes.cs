@@ -177,6 +177,84 @@ public static class Scenes
 
 	#endregion
 
+	#region Player set-up scene
+
+	/// <summary>
+	/// The player set-up scene: the masks, the boot object with the mask manager beside it, the
+	/// states "Number of Players", "Player Config" and "Course Select" with their buttons (a course
+	/// button per course name), and a timer that shows the first state once the states registered.
+	/// </summary>
+	public static void PlayerConfig()
+	{
+		for (int id = 0; id < 9; id++)
+		{
+			Mask(id);
+		}
+		GameManager manager = Boot(false, typeof(MaskManager));
+		Transform number = State("Number of Players", null).transform;
+		NumberOfPlayersManager count = Make("Player Count", number, typeof(GUIText), typeof(NumberOfPlayersManager)).GetComponent<NumberOfPlayersManager>();
+		count.Text = count.guiText;
+		count.MaximumPlayers = 4;
+		Make("Players Up", number, typeof(SetNumberOfPlayers)).GetComponent<SetNumberOfPlayers>().IncrementType = IncrementTypes.Increment;
+		Make("Players Down", number, typeof(SetNumberOfPlayers)).GetComponent<SetNumberOfPlayers>().IncrementType = IncrementTypes.Decrement;
+		Make("Players Next", number, typeof(NextCreatePlayers)).GetComponent<NextCreatePlayers>().StateName = "Player Config";
+
+		GameObject config = State("Player Config", null);
+		config.AddComponent<PlayerConfigManager>().NextText = Make("Config Next", config.transform, typeof(GUIText), typeof(ConfigurePlayer)).guiText;
+		Make("Config Back", config.transform, typeof(ConfigurePlayer)).GetComponent<ConfigurePlayer>().ConfigureDirection = StateDirections.Back;
+		NameInput(config.transform);
+		manager.GetComponent<MaskManager>().MaskIcon = Make("Mask Icon", config.transform, typeof(GUITexture)).guiTexture;
+		Make("Mask Next", config.transform, typeof(SelectMask));
+		Make("Mask Back", config.transform, typeof(SelectMask)).GetComponent<SelectMask>().Reverse = true;
+
+		Transform courses = State("Course Select", null).transform;
+		foreach (string course in new[] { "Lono's Lagoon", "Lost Temple", "Fire Mountain", "testing", "new" })
+		{
+			Make(course, courses, typeof(MouseLoadNextLevel)).GetComponent<MouseLoadNextLevel>().CourseName = course;
+		}
+		StateTimer intro = Make("Intro", null, typeof(StateTimer)).GetComponent<StateTimer>();
+		intro.StateName = "Number of Players";
+		intro.TriggerTime = 0;
+	}
+
+	/// <summary>
+	/// The name field: a GUIText showing a TextInput limited to 10 characters.
+	/// </summary>
+	public static TextInput NameInput(Transform parent)
+	{
+		TextInput input = Make("Player Name", parent, typeof(GUIText), typeof(TextInput)).GetComponent<TextInput>();
+		input.Text = input.guiText;
+		input.LimitType = TextLimitTypes.CharacterCount;
+		input.Limit = 10;
+		return input;
+	}
+
+	/// <summary>
+	/// Boots, starts a new game as the title screen does (the session manager loads
+	/// "PlayerConfig") and runs the set-up scene's first frame.
+	/// </summary>
+	public static void OpenPlayerConfig()
+	{
+		AddBoot();
+		EngineLoop.AddScene("PlayerConfig", PlayerConfig);
+		EngineLoop.LoadScene("Boot");
+		EngineLoop.Step();
+		GameManager.Instance.SetGameSession(GameManager.Instance.CreateGameSession(1, "new"));
+		GameManager.Instance.StartGameSession();
+		EngineLoop.Step();
+		EngineLoop.Step();
+	}
+
+	/// <summary>
+	/// A click on the active object of that name.
+	/// </summary>
+	public static void Click(string name)
+	{
+		GameObject.Find(name).SendMessage("OnMouseDown");
+	}
+
+	#endregion
+
 	/// <summary>
 	/// Registers the boot scene first (index 0), as the build settings list it.
 	/// </summary>
