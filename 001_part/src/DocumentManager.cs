@@ -191,6 +191,7 @@ public class DocumentManager
 			
 			//Clear the last exception
 			lastSaveException = null;
+			currentFilePath = filePath;
 		}
 		catch(Exception ex)
 		{
@@ -214,6 +215,7 @@ public class DocumentManager
 		// Assigns the field directly, so the save prompt in the CurrentDocument setter is skipped;
 		// a failed open leaves CurrentDocument null.
 		currentDocument = Open(filePath, typesToDeserialize);
+		currentFilePath = filePath;
 	}
 	
 	/// <summary>

@@ -11,7 +11,7 @@ public class TikiGameSessionManager : MonoBehaviour, IGameSessionManager
 	
 	public void StartGameSession( GameSession session )
 	{
-		Application.LoadLevel("PlayerConfig");
+		Application.LoadLevel(GameManager.Instance.IsLoadedGame ? session.CurrentLevel.UnityName : "PlayerConfig");
 	}
 	
 	#endregion 

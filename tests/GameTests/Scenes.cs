@@ -191,4 +191,74 @@ public static class Scenes
 			}
 		});
 	}
+
+	#region Saved games
+
+	/// <summary>
+	/// A YesNoDialog state under the parent, with its text and its yes and no buttons; YesNoDialog
+	/// comes first, so its Start finds the state not yet registered and the dialog starts hidden.
+	/// </summary>
+	public static YesNoDialog Dialog(string name, Transform parent)
+	{
+		GameObject dialog = Make(name, parent, typeof(YesNoDialog), typeof(State));
+		dialog.GetComponent<State>().Name = name;
+		Make("Dialog Text", dialog.transform, typeof(GUIText));
+		Make("Yes", dialog.transform, typeof(YesNoDialogButton));
+		Make("No", dialog.transform, typeof(YesNoDialogButton)).GetComponent<YesNoDialogButton>().Type = YesNoDialogButtonTypes.No;
+		return dialog.GetComponent<YesNoDialog>();
+	}
+
+	/// <summary>
+	/// A hole's save objects: the save button on the HUD, the "NewSaveGameDialog" state with its
+	/// "Game Name" text input and buttons, and SaveGameManager with the "UpdateGameDialog".
+	/// </summary>
+	public static void SaveDialogs()
+	{
+		Make("Save Game", GameObject.Find("HUD").transform, typeof(TriggerGameSave));
+		GameObject dialog = State("NewSaveGameDialog", null);
+		dialog.AddComponent<SaveGameDialog>();
+		GameObject name = Make("Game Name", dialog.transform, typeof(GUIText), typeof(TextInput));
+		name.GetComponent<TextInput>().Text = name.guiText;
+		Make("Save", dialog.transform, typeof(NewGameSaveButton));
+		Make("Cancel", dialog.transform, typeof(NewGameCancelButton));
+		Make("Save Game Manager", null, typeof(SaveGameManager)).GetComponent<SaveGameManager>().ReplaceGameTransform = Dialog("UpdateGameDialog", null).transform;
+	}
+
+	/// <summary>
+	/// The title screen: the boot object, the "Load Games" board (TikiLoadGameManager showing two
+	/// rows of its row prefab in "Data", page and load buttons), its "YesNoDialog" beside it and the
+	/// "Continue" button that loads the last saved game.
+	/// </summary>
+	public static void Title()
+	{
+		Boot();
+		GameObject row = Make("Saved Game", null);
+		Make("Course", row.transform, typeof(GUITexture));
+		foreach (string text in new[] { "Name", "Players", "Hole" })
+		{
+			Make(text, row.transform, typeof(GUIText));
+		}
+		Make("Hotspot", row.transform, typeof(GUITexture), typeof(SelectSavedGame));
+		Make("Delete", row.transform, typeof(DeleteSavedGame));
+		EngineLoop.MakePrefab(row);
+
+		Transform menu = Make("Title Menu", null).transform;
+		GameObject board = Make("Load Games", menu, typeof(TikiLoadGamesState), typeof(TikiLoadGameManager));
+		board.GetComponent<State>().Name = "Load Games";
+		TikiLoadGameManager manager = board.GetComponent<TikiLoadGameManager>();
+		manager.LoadGameUI = board.transform;
+		manager.GameRow = row;
+		manager.NumberOfRows = 2;
+		manager.LonosLagoon = new Texture2D(1, 1) { name = "Lono's Lagoon" };
+		manager.LostTemple = new Texture2D(1, 1) { name = "Lost Temple" };
+		manager.FireMountain = new Texture2D(1, 1) { name = "Fire Mountain" };
+		Make("Data", board.transform);
+		Make("Previous", board.transform, typeof(ChangeSavedGamePage)).GetComponent<ChangeSavedGamePage>().PageDirection = IncrementTypes.Decrement;
+		Make("Next", board.transform, typeof(ChangeSavedGamePage)).GetComponent<ChangeSavedGamePage>().PageDirection = IncrementTypes.Increment;
+		Make("Load", board.transform, typeof(LoadSavedGame));
+		Dialog("YesNoDialog", menu);
+		Make("Continue", null, typeof(LoadGame));
+	}
+
+	#endregion
 }
