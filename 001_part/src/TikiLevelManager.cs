@@ -451,12 +451,6 @@ public class TikiLevelManager : MonoBehaviour, ILevelManager
 		if( GameManager.Instance.CurrentSession != null )
 		{
  
-			if( ( TikiGamePlayManager.Instance != null ) && ( TikiGamePlayManager.Instance.MainCamera != null ) &&
-				( QualitySettings.currentLevel < QualityLevel.Good ) )
-			{
-				Destroy( TikiGamePlayManager.Instance.MainCamera.GetComponent( typeof( MotionBlur ) ) );
-			}
-			
 			Hole hole = GameManager.Instance.CurrentSession.CurrentLevel as Hole;
 			if( hole != null )
 			{
@@ -579,6 +573,14 @@ public class TikiLevelManager : MonoBehaviour, ILevelManager
 		while( HoleNumberStroke == null )
 		{
 			yield return 0;
+		}
+		
+		// The main camera registers itself at Start, after InitializeLevel, so the blur is dropped
+		// here, once the scene's registrations are in.
+		if( ( TikiGamePlayManager.Instance != null ) && ( TikiGamePlayManager.Instance.MainCamera != null ) &&
+			( QualitySettings.currentLevel < QualityLevel.Good ) )
+		{
+			Destroy( TikiGamePlayManager.Instance.MainCamera.GetComponent( typeof( MotionBlur ) ) );
 		}
 		
 		ParValue.text = hole.Par.ToString( );

@@ -98,8 +98,8 @@ public static class Scenes
 
 	/// <summary>
 	/// A hole scene as the game looks it up: the masks, the boot object with the fader, replay,
-	/// audio and mask managers beside it, the level GUI and its states, the hole number texts,
-	/// the main camera and the flag.
+	/// audio and mask managers beside it, the level GUI and its states (with the gem bonus texts),
+	/// the hole number texts, the main camera and the flag.
 	/// </summary>
 	public static void Hole(GameObject ballPrefab)
 	{
@@ -122,10 +122,13 @@ public static class Scenes
 		Make("Power Meter", hud.transform);
 		Make("Camera Icon", hud.transform, typeof(GUITexture));
 		manager.GetComponent<MaskManager>().MaskIcon = Make("Mask Icon", hud.transform, typeof(GUITexture)).guiTexture;
-		foreach (string state in new[] { "Game Menu", "Score Sheet", "Fly Over", "Replay", "Replay Graphic", "Hole In One", "Gem Bonus" })
+		foreach (string state in new[] { "Game Menu", "Score Sheet", "Fly Over", "Replay", "Replay Graphic", "Hole In One" })
 		{
 			State(state, gui.transform);
 		}
+		Transform gemBonus = State("Gem Bonus", gui.transform).transform;
+		Make("Bonus Player Name", gemBonus, typeof(GUIText), typeof(RegisterGemBonusPlayerName));
+		Make("Bonus Value", gemBonus, typeof(GUIText), typeof(RegisterGemBonusValue));
 		Make("Hole Number", null, typeof(GUIText), typeof(RegisterHoleNumber));
 		Make("Hole Number Stroke", null, typeof(GUIText), typeof(RegisterHoleNumber)).GetComponent<RegisterHoleNumber>().IsStroke = true;
 
@@ -145,6 +148,27 @@ public static class Scenes
 		GameObject state = Make(name, parent, typeof(State));
 		state.GetComponent<State>().Name = name;
 		return state;
+	}
+
+	/// <summary>
+	/// A sound the game plays by name: an AudioSource that AudioSourceRegister registers at Start.
+	/// </summary>
+	public static AudioSource Sound(string name)
+	{
+		AudioSourceRegister register = Make(name, null, typeof(AudioSource), typeof(AudioSourceRegister)).GetComponent<AudioSourceRegister>();
+		register.TargetAudioSource = register.audio;
+		register.RegisteredName = name;
+		return register.audio;
+	}
+
+	/// <summary>
+	/// A particle effect prefab, as the project's assets hold it.
+	/// </summary>
+	public static Transform Effect(string name)
+	{
+		GameObject effect = Make(name, null, typeof(ParticleEmitter));
+		EngineLoop.MakePrefab(effect);
+		return effect.transform;
 	}
 
 	/// <summary>
