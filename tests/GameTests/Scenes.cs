@@ -151,13 +151,16 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A sound the game plays by name: an AudioSource that AudioSourceRegister registers at Start.
+	/// A sound the game plays by name: a playing AudioSource at that volume, which
+	/// AudioSourceRegister registers under the name at Start.
 	/// </summary>
-	public static AudioSource Sound(string name)
+	public static AudioSource Sound(string name, float volume = 1)
 	{
 		AudioSourceRegister register = Make(name, null, typeof(AudioSource), typeof(AudioSourceRegister)).GetComponent<AudioSourceRegister>();
 		register.TargetAudioSource = register.audio;
 		register.RegisteredName = name;
+		register.audio.volume = volume;
+		register.audio.Play();
 		return register.audio;
 	}
 
@@ -326,22 +329,6 @@ public static class Scenes
 		end.BallDelay = 0.5f;
 		end.BoostAmount = 1;
 		return end;
-	}
-
-	/// <summary>
-	/// A sound of the scene: an AudioSource at that volume, playing, with the AudioSourceRegister
-	/// that registers it under that name.
-	/// </summary>
-	public static AudioSource Sound(string registeredName, float volume)
-	{
-		GameObject sound = new GameObject(registeredName);
-		AudioSource source = sound.AddComponent<AudioSource>();
-		source.volume = volume;
-		source.Play();
-		AudioSourceRegister register = sound.AddComponent<AudioSourceRegister>();
-		register.TargetAudioSource = source;
-		register.RegisteredName = registeredName;
-		return source;
 	}
 
 	#region Saved games
