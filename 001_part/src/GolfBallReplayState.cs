@@ -38,13 +38,35 @@ public class GolfBallReplayState : ReplayStateBase
 		this.Ball = player.Ball;
 	}
 	
+	public override void SaveState()
+	{
+		base.SaveState();
+		if (gameObject != null)
+		{
+			Position = gameObject.transform.position;
+			Rotation = gameObject.transform.Find("ball").eulerAngles;
+			Scale = gameObject.transform.localScale;
+			MaskPosition = gameObject.transform.Find("mask").localPosition;
+			MaskScale = gameObject.transform.Find("mask").localScale;
+			
+			if (Ball != null)
+			{
+				BallState = (int)Ball.State;
+				CurseState = Ball.Cursed;
+			}
+		}
+	}
+	
 	public override void RestoreState(float time, ReplayStateBase prevState)
 	{
 		base.RestoreState(time, prevState);
 		if (gameObject != null)
 		{
 			if (ballRot == null)
+			{
 				ballRot = gameObject.transform.Find("ball").gameObject;
+				mask = gameObject.transform.Find("mask").gameObject;
+			}
 			
 			if (prevState != null)
 			{

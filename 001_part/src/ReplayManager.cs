@@ -284,6 +284,7 @@ public class ReplayManager : MonoBehaviour
 	public void Seek(float time)
 	{
 		this.time = time;
+		frameIndex = 0;
 
 		if (State == PlaybackStates.Paused || State == PlaybackStates.Playing)
 		{

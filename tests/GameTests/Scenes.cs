@@ -98,8 +98,8 @@ public static class Scenes
 
 	/// <summary>
 	/// A hole scene as the game looks it up: the masks, the boot object with the fader, replay,
-	/// audio and mask managers beside it, the level GUI and its states, the hole number texts,
-	/// the main camera and the flag.
+	/// audio and mask managers beside it, the level GUI and its states (the score sheet in its
+	/// own, a skip button in the replay's), the hole number texts, the main camera and the flag.
 	/// </summary>
 	public static void Hole(GameObject ballPrefab)
 	{
@@ -126,6 +126,8 @@ public static class Scenes
 		{
 			State(state, gui.transform);
 		}
+		ScoreSheet(gui.transform.Find("Score Sheet"));
+		Make("Skip Replay", gui.transform.Find("Replay"), typeof(SkipReplay));
 		Make("Hole Number", null, typeof(GUIText), typeof(RegisterHoleNumber));
 		Make("Hole Number Stroke", null, typeof(GUIText), typeof(RegisterHoleNumber)).GetComponent<RegisterHoleNumber>().IsStroke = true;
 
@@ -135,6 +137,33 @@ public static class Scenes
 		Make("target", flag.transform, typeof(Rotater)).GetComponent<Rotater>().RotateOnStart = false;
 		Make("guide", flag.transform);
 		Make("burst", Make("effects", flag.transform).transform, typeof(ParticleEmitter));
+	}
+
+	/// <summary>
+	/// The score sheet in its state: the calculator, its data with the label it copies, its top,
+	/// row and bottom tiles, and the button to the next hole.
+	/// </summary>
+	public static void ScoreSheet(Transform state)
+	{
+		state.gameObject.AddComponent<ScoreSheetCalculator>();
+		Make("Dynamic Label", Make("Data", state, typeof(RegisterScoreSheetData)).transform, typeof(GUIText));
+		Transform objects = Make("Objects", state, typeof(RegisterScoreSheetObjects)).transform;
+		Make("Score Sheet Top", objects);
+		Make("Score Sheet Row", objects);
+		Make("Par Total", Make("Score Sheet Bottom", objects).transform, typeof(GUIText));
+		Make("Next Hole", state, typeof(LoadNextHole));
+	}
+
+	/// <summary>
+	/// The aiming player putts softly (1 a second) at the flag 10 ahead, and the ball drops in.
+	/// </summary>
+	public static void SinkPutt(GameObject ball)
+	{
+		Input.SetButton("Fire1", true);
+		EngineLoop.Step();
+		Input.SetButton("Fire1", false);
+		EngineLoop.Run(10f);
+		GameObject.Find("Flag").SendMessage("OnTriggerEnter", ball.collider);
 	}
 
 	/// <summary>
