@@ -268,6 +268,7 @@ namespace UnityEngine
 		{
 		}
 
+		public new string name { get { return owner.name; } set { owner.name = value; } }
 		public Transform transform { get { return owner.transform; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
