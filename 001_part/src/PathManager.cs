@@ -92,47 +92,52 @@ public class PathManager : MonoBehaviour
         // don't worry about reversing, we'll check the size of the wayPointList.
         isPingPonging = false;
         int index = 0;
+        WayPoint lastPoint = new WayPoint();
         while (true)
         {
-            float time = 0;
             bool cycleFinished = false;
             bool reversePath = false;
-            WayPoint lastPoint = new WayPoint();
 
             // Move
             foreach (WayPoint wp in wayPointList)
             {
+                // a waypoint's time is its time on the path, so a leg lasts the difference either way
+                float time = 0;
+                float legTime = Mathf.Abs(wp.Time - lastPoint.Time);
+
                 // calculate end position
                 Vector3 endPosition = wp.Position;
 
                 Vector3 resultPosition = this.Target.position;
 
                 // lerp until we reach the target position
-                while (time <= wp.Time)
+                while (time <= legTime)
                 {
                     time += Time.deltaTime;
 
                     // Account For Easing
-                    float travelTimeFraction = time / wp.Time;
+                    float travelTimeFraction = time / legTime;
 
                     // Ease In / Out of current point
                     resultPosition = EasingFunction.Ease(wp.EaseIn, wp.EaseOut, lastPoint.Position, endPosition,
                                                          travelTimeFraction);
 
                     // should we reverse the path?
-                    reversePath = PingPong && (time > wp.Time && wp.Equals(wayPointList[wayPointList.Count - 1]));
-                    cycleFinished = Loop && (time > wp.Time && wp.Equals(wayPointList[wayPointList.Count - 1]));
+                    reversePath = PingPong && (time > legTime && wp.Equals(wayPointList[wayPointList.Count - 1]));
+                    cycleFinished = Loop && (time > legTime && wp.Equals(wayPointList[wayPointList.Count - 1]));
 
                     this.Target.position = resultPosition;
+                    this.Target.LookAt(LookAt);
                     yield return new WaitForFixedUpdate();
                 }
 
-                // break out if need be
-                if (reversePath || cycleFinished)
-                    break;
-
                 lastPoint = wp;
                 index++;
+            }
+
+            if (OnPathFinished != null)
+            {
+                OnPathFinished(this);
             }
 
             // see what we need to do at the end of the path
@@ -146,6 +151,11 @@ public class PathManager : MonoBehaviour
             else if (cycleFinished)
             {
                 index = 0;
+                lastPoint = new WayPoint();
+            }
+            else
+            {
+                yield break;
             }
         }
     }

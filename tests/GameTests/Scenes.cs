@@ -98,8 +98,9 @@ public static class Scenes
 
 	/// <summary>
 	/// A hole scene as the game looks it up: the masks, the boot object with the fader, replay,
-	/// audio and mask managers beside it, the level GUI and its states, the hole number texts,
-	/// the main camera and the flag.
+	/// audio and mask managers beside it, the level GUI and its states (with the score sheet), the
+	/// M-key dialog, the registered sounds, the hole number texts, the main and guide cameras and
+	/// the flag.
 	/// </summary>
 	public static void Hole(GameObject ballPrefab)
 	{
@@ -121,15 +122,41 @@ public static class Scenes
 		Make("Gem Count", Make("Gem Group", hud.transform).transform, typeof(GUIText));
 		Make("Power Meter", hud.transform);
 		Make("Camera Icon", hud.transform, typeof(GUITexture));
+		Make("Skip Level", hud.transform, typeof(SkipLevel));
 		manager.GetComponent<MaskManager>().MaskIcon = Make("Mask Icon", hud.transform, typeof(GUITexture)).guiTexture;
 		foreach (string state in new[] { "Game Menu", "Score Sheet", "Fly Over", "Replay", "Replay Graphic", "Hole In One", "Gem Bonus" })
 		{
 			State(state, gui.transform);
 		}
+		Make("Continue", gui.transform.Find("Game Menu"), typeof(ReturnToGame));
+		Make("Skip", gui.transform.Find("Fly Over"), typeof(SkipFlyOver));
+		ScoreSheetCalculator sheet = gui.transform.Find("Score Sheet").gameObject.AddComponent<ScoreSheetCalculator>();
+		sheet.Data = Make("Dynamic Label", Make("Data", sheet.transform).transform, typeof(GUIText)).transform.parent;
+		sheet.Objects = Make("Objects", sheet.transform).transform;
+		Make("Score Sheet Top", sheet.Objects);
+		Make("Score Sheet Row", sheet.Objects);
+		Make("Par Total", Make("Score Sheet Bottom", sheet.Objects).transform, typeof(GUIText));
+		DialogOpenScript dialog = Make("Dialog", null, typeof(DialogOpenScript)).GetComponent<DialogOpenScript>();
+		dialog.DialogTexture = Make("Dialog Texture", dialog.transform, typeof(GUITexture));
+		dialog.Select = Make("Select", dialog.transform);
+		dialog.Quit = Make("Quit", dialog.transform);
+		dialog.Resume = Make("Resume", dialog.transform, typeof(DialogCloseScript));
+		DialogCloseScript close = dialog.Resume.GetComponent<DialogCloseScript>();
+		close.DialogTexture = dialog.DialogTexture;
+		close.Select = dialog.Select;
+		close.Quit = dialog.Quit;
+		close.Resume = dialog.Resume;
+		foreach (string sound in new[] { "Put Shot", "Mid Shot", "Speed Shot", "Ball Redrop", "Ball Splash", "Hole Par", "Cheer 1" })
+		{
+			AudioSourceRegister register = Make(sound, null, typeof(AudioSource), typeof(AudioSourceRegister)).GetComponent<AudioSourceRegister>();
+			register.TargetAudioSource = register.audio;
+			register.RegisteredName = sound;
+		}
 		Make("Hole Number", null, typeof(GUIText), typeof(RegisterHoleNumber));
 		Make("Hole Number Stroke", null, typeof(GUIText), typeof(RegisterHoleNumber)).GetComponent<RegisterHoleNumber>().IsStroke = true;
 
 		Make("Main Camera", null, typeof(Camera), typeof(PathManager), typeof(SmoothFollow), typeof(MotionBlur), typeof(RegisterMainCamera));
+		Make("Guide Camera", null, typeof(Camera), typeof(RegisterGuideCamera));
 		GameObject flag = Make("Flag", null, typeof(HoleTarget), typeof(HoleReplayTarget), typeof(RegisterHole));
 		flag.transform.position = FlagPosition;
 		Make("target", flag.transform, typeof(Rotater)).GetComponent<Rotater>().RotateOnStart = false;
