@@ -99,8 +99,8 @@ public static class Scenes
 	/// <summary>
 	/// A hole scene as the game looks it up: the masks, the boot object with the fader, replay,
 	/// audio and mask managers beside it, the level GUI and its states (the gem bonus texts, the
-	/// score sheet, a skip button in the replay's), the hole number texts, the main camera and the
-	/// flag.
+	/// score sheet, the replay's skip button), the M-key dialog, the registered sounds, the hole
+	/// number texts, the main and guide cameras and the flag.
 	/// </summary>
 	public static void Hole(GameObject ballPrefab)
 	{
@@ -122,6 +122,7 @@ public static class Scenes
 		Make("Gem Count", Make("Gem Group", hud.transform).transform, typeof(GUIText));
 		Make("Power Meter", hud.transform);
 		Make("Camera Icon", hud.transform, typeof(GUITexture));
+		Make("Skip Level", hud.transform, typeof(SkipLevel));
 		manager.GetComponent<MaskManager>().MaskIcon = Make("Mask Icon", hud.transform, typeof(GUITexture)).guiTexture;
 		foreach (string state in new[] { "Game Menu", "Score Sheet", "Fly Over", "Replay", "Replay Graphic", "Hole In One" })
 		{
@@ -132,10 +133,27 @@ public static class Scenes
 		Make("Bonus Value", gemBonus, typeof(GUIText), typeof(RegisterGemBonusValue));
 		ScoreSheet(gui.transform.Find("Score Sheet"));
 		Make("Skip Replay", gui.transform.Find("Replay"), typeof(SkipReplay));
+		Make("Continue", gui.transform.Find("Game Menu"), typeof(ReturnToGame));
+		Make("Skip", gui.transform.Find("Fly Over"), typeof(SkipFlyOver));
+		DialogOpenScript dialog = Make("Dialog", null, typeof(DialogOpenScript)).GetComponent<DialogOpenScript>();
+		dialog.DialogTexture = Make("Dialog Texture", dialog.transform, typeof(GUITexture));
+		dialog.Select = Make("Select", dialog.transform);
+		dialog.Quit = Make("Quit", dialog.transform);
+		dialog.Resume = Make("Resume", dialog.transform, typeof(DialogCloseScript));
+		DialogCloseScript close = dialog.Resume.GetComponent<DialogCloseScript>();
+		close.DialogTexture = dialog.DialogTexture;
+		close.Select = dialog.Select;
+		close.Quit = dialog.Quit;
+		close.Resume = dialog.Resume;
+		foreach (string sound in new[] { "Put Shot", "Mid Shot", "Speed Shot", "Ball Redrop", "Ball Splash", "Hole Par", "Cheer 1" })
+		{
+			Sound(sound);
+		}
 		Make("Hole Number", null, typeof(GUIText), typeof(RegisterHoleNumber));
 		Make("Hole Number Stroke", null, typeof(GUIText), typeof(RegisterHoleNumber)).GetComponent<RegisterHoleNumber>().IsStroke = true;
 
 		Make("Main Camera", null, typeof(Camera), typeof(PathManager), typeof(SmoothFollow), typeof(MotionBlur), typeof(RegisterMainCamera));
+		Make("Guide Camera", null, typeof(Camera), typeof(RegisterGuideCamera));
 		GameObject flag = Make("Flag", null, typeof(HoleTarget), typeof(HoleReplayTarget), typeof(RegisterHole));
 		flag.transform.position = FlagPosition;
 		Make("target", flag.transform, typeof(Rotater)).GetComponent<Rotater>().RotateOnStart = false;
