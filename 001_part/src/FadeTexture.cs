@@ -64,6 +64,23 @@ public class FadeTexture : MonoBehaviour {
 
     private float delta = 0;
 
+    // Awake, so the colour is taken before any Start (TestScript's) can send StartFade.
+    void Awake()
+    {
+        if (Texture != null)
+        {
+            initColor = Texture.color;
+        }
+    }
+
+    void Start()
+    {
+        if (FadeOnStart)
+        {
+            StartFade();
+        }
+    }
+
     void Update()
     {
         if (fading)
@@ -93,15 +110,6 @@ public class FadeTexture : MonoBehaviour {
                 }
                 else if (Texture != null && FadeMode == FadeModes.ToTransparent && Texture.color.a > 0)
                 {
-                    timeLeft -= Time.deltaTime;
-
-                    if (timeLeft < 0)
-                    {
-                        timeLeft = 0;
-                    }
-
-                    delta = timeLeft / FadeDuration;
-
                     Texture.color = new Color(initColor.r, initColor.g, initColor.b, delta / 2);
                 }
                 else
@@ -178,7 +186,7 @@ public class FadeTexture : MonoBehaviour {
         delay = FadeDelay;
 
         // This delta only sets the alpha written below; Update recomputes it from timeLeft.
-        delta = FadeMode == FadeModes.ToOpaque ? .5f : 0;
+        delta = FadeMode == FadeModes.ToOpaque ? 0 : .5f;
 
         if (Texture != null)
         {

@@ -159,11 +159,14 @@ public class Tweening
 	
 	public static float EaseOutExponential(float time, float offset, float delta, float duration)
 	{
+	     // The curve stops 2^-10 short of its end, and fades wait for the end itself.
+	     if (time == duration) return delta + offset;
 	     return delta * (float)(-Math.Pow(2, -10 * time / duration) + 1) + offset;
 	}
 	
 	public static float EaseInOutExponential(float time, float offset, float delta, float duration)
 	{
+	     if (time == duration) return delta + offset;
 	     if ((time /= duration / 2) < 1) return delta / 2 * (float)Math.Pow(2, 10 * (time - 1)) + offset;
 	     return delta / 2 * (float)(-Math.Pow(2, -10 * --time) + 2) + offset;
 	}

@@ -37,4 +37,101 @@ public static class Scenes
 			}
 		});
 	}
+
+	/// <summary>
+	/// Loads, as a scene, the objects build makes and returns what it returns.
+	/// </summary>
+	public static T Load<T>(Func<T> build)
+	{
+		T built = default(T);
+		EngineLoop.AddScene("Scene", () => built = build());
+		EngineLoop.LoadScene("Scene");
+		return built;
+	}
+
+	/// <summary>
+	/// Starts at the boot scene, then loads a menu scene: a GameManager and what build makes.
+	/// </summary>
+	public static T Menu<T>(Func<T> build)
+	{
+		AddBoot();
+		EngineLoop.LoadScene("Boot");
+		EngineLoop.Step();
+		return Load(() =>
+		{
+			Boot();
+			return build();
+		});
+	}
+
+	/// <summary>
+	/// A menu state on its own object, hidden once it registers at Start.
+	/// </summary>
+	public static T State<T>(string name, Transform parent = null) where T : State
+	{
+		GameObject gameObject = new GameObject(name);
+		gameObject.transform.parent = parent;
+		T state = gameObject.AddComponent<T>();
+		state.Name = name;
+		return state;
+	}
+
+	/// <summary>
+	/// A menu button: a GUITexture with Button's normal and hover textures.
+	/// </summary>
+	public static Button Button(Transform parent)
+	{
+		GameObject gameObject = new GameObject("Button");
+		gameObject.transform.parent = parent;
+		gameObject.AddComponent<GUITexture>();
+		Button button = gameObject.AddComponent<Button>();
+		button.NormalTexture = new Texture2D(1, 1);
+		button.HoverTexture = new Texture2D(1, 1);
+		return button;
+	}
+
+	/// <summary>
+	/// The scene's fader cover: black to clear over a second.
+	/// </summary>
+	public static SceneFader Fader()
+	{
+		GameObject cover = new GameObject("Fader");
+		SceneFader fader = cover.AddComponent<SceneFader>();
+		fader.TargetGUITexture = cover.AddComponent<GUITexture>();
+		fader.BeginColor = Color.black;
+		fader.EndColor = Color.clear;
+		fader.FadeDuration = 1;
+		return fader;
+	}
+
+	/// <summary>
+	/// The AudioManager with one source registered under the name given.
+	/// </summary>
+	public static AudioSource Audio(string name)
+	{
+		GameObject audio = new GameObject("Audio");
+		audio.AddComponent<AudioManager>();
+		AudioSourceRegister register = audio.AddComponent<AudioSourceRegister>();
+		register.RegisteredName = name;
+		return register.TargetAudioSource = audio.AddComponent<AudioSource>();
+	}
+
+	/// <summary>
+	/// A GUITexture in an orange and a FadeTexture with its audio source, loading "Menu" when done.
+	/// </summary>
+	public static FadeTexture TextureFade()
+	{
+		GameObject logo = new GameObject("Logo");
+		logo.AddComponent<GUITexture>().color = new Color(1, 0.5f, 0, 1);
+		GameObject gameObject = new GameObject("Fade");
+		FadeTexture fade = gameObject.AddComponent<FadeTexture>();
+		fade.Texture = logo.guiTexture;
+		fade.AudioClip = gameObject.AddComponent<AudioSource>();
+		fade.FadeAudio = true;
+		fade.FadeDelay = 0.5f;
+		fade.FadeDuration = 1;
+		fade.LoadOnFinish = true;
+		fade.LevelName = "Menu";
+		return fade;
+	}
 }
