@@ -110,6 +110,10 @@ namespace UnityEngine
 			Application.loadedLevel = 0;
 			Application.loadedLevelName = "";
 			Input.Clear();
+			Screen.showCursor = true;
+			Screen.width = 1024;
+			Screen.height = 768;
+			QualitySettings.currentLevel = QualityLevel.Fantastic;
 		}
 
 		public static void Step()

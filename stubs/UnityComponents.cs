@@ -315,12 +315,6 @@ namespace UnityEngine
 			return triangleLists[submesh];
 		}
 
-		public void SetTriangles(int[] triangles, int submesh)
-		{
-			subMeshCount = submesh + 1;
-			triangleLists[submesh] = triangles;
-		}
-
 		public int[] GetTriangleStrip(int submesh)
 		{
 			return strips[submesh];
@@ -427,12 +421,10 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public PhysicMaterial material;
-		public bool isTrigger;
 	}
 
 	public class SphereCollider : Collider
 	{
-		public float radius = 0.5f;
 	}
 
 	/// <summary>Keeps velocity and mass; EngineLoop moves an awake body by its velocity each fixed step.</summary>
@@ -459,10 +451,6 @@ namespace UnityEngine
 			sleeping = true;
 		}
 
-		public bool IsSleeping()
-		{
-			return sleeping;
-		}
 	}
 
 	/// <summary>A contact, made by the host as physics would report it.</summary>

@@ -328,11 +328,6 @@ namespace UnityEngine
 			EngineLoop.StopCoroutines(this, methodName);
 		}
 
-		public void StopAllCoroutines()
-		{
-			EngineLoop.StopCoroutines(this, null);
-		}
-
 		/// <summary>Calls the method after that much game time.</summary>
 		public void Invoke(string methodName, float time)
 		{
@@ -444,11 +439,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction)
 		{
 			return rotation * direction;
-		}
-
-		public Vector3 TransformPoint(Vector3 point)
-		{
-			return localToWorldMatrix.MultiplyPoint3x4(point);
 		}
 
 		public void Translate(Vector3 translation)

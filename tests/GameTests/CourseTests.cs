@@ -266,14 +266,7 @@ public class CourseTests : GameTest
 	public void MotionBlurIsRemovedAtHoleSetUpBelowQualityGood(QualityLevel quality, bool kept)
 	{
 		QualitySettings.currentLevel = quality;
-		try
-		{
-			Scenes.PlayHole(1, false);
-		}
-		finally
-		{
-			QualitySettings.currentLevel = QualityLevel.Fantastic;
-		}
+		Scenes.PlayHole(1, false);
 		Assert.Equal(kept, (bool)GameObject.Find("Main Camera").GetComponent<MotionBlur>());
 	}
 

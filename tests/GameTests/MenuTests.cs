@@ -172,7 +172,6 @@ public class MenuTests : GameTest
 		Screen.showCursor = false;
 		Screen.height = 600;
 		EngineLoop.Step();
-		Screen.height = 768;
 
 		Assert.Equal("My Game v1.0.0.0", text.text);
 		Assert.Equal(new Vector3(0.78125f, 1, 1), text.transform.localScale);
