@@ -14,7 +14,7 @@ public class TikiPlayer : Player
 	public int MaskId = -1;
 	[XmlIgnore] public bool UberEffect;
 	
-	protected int totalGems = GemPickup.FreeStrokeCount;
+	protected int totalGems;
 	protected int gemsToGo = GemPickup.FreeStrokeCount;
 
 	protected MaskStates maskState;

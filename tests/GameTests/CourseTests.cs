@@ -40,11 +40,11 @@ public class CourseTests : GameTest
 		Assert.NotNull(GameObject.Find("Sparkle(Clone)"));
 		Assert.True(sound.isPlaying);
 		TikiScore score = (TikiScore)player.CurrentScore;
-		Assert.Equal(new[] { 10, 2, -1, 20, 10 }, new[] { score.Gems, score.Value, score.StrokesOff, player.TotalGems, player.GemsToGo });
+		Assert.Equal(new[] { 10, 2, -1, 10, 10 }, new[] { score.Gems, score.Value, score.StrokesOff, player.TotalGems, player.GemsToGo });
 		Assert.True(StateManager.GetStateByName("Gem Bonus").StateEnabled);
 		Assert.Equal(player.Name, GameObject.Find("Bonus Player Name").guiText.text);
 		Assert.Equal("Strokes: -1", GameObject.Find("Bonus Value").guiText.text);
-		Assert.Equal("20", GameObject.Find("Gem Count").guiText.text);
+		Assert.Equal("10", GameObject.Find("Gem Count").guiText.text);
 		Assert.Equal("2", GameObject.Find("Player Score").guiText.text);
 	}
 
@@ -119,7 +119,7 @@ public class CourseTests : GameTest
 		other.SendMessage("OnTriggerEnter", second.Ball.Model.collider);
 		EngineLoop.Step();
 
-		Assert.Equal(new[] { 1, 0, 20 }, new[] { first.CurrentScore.Value, ((TikiScore)first.CurrentScore).StrokesOff, first.TotalGems });
+		Assert.Equal(new[] { 1, 0, 10 }, new[] { first.CurrentScore.Value, ((TikiScore)first.CurrentScore).StrokesOff, first.TotalGems });
 		Assert.Equal("Strokes: 0", GameObject.Find("Bonus Value").guiText.text);
 		Assert.True(other);
 		Assert.Equal(10, second.TotalGems);
