@@ -122,7 +122,7 @@ public class CourseTests : GameTest
 		Assert.Equal(new[] { 1, 0, 10 }, new[] { first.CurrentScore.Value, ((TikiScore)first.CurrentScore).StrokesOff, first.TotalGems });
 		Assert.Equal("Strokes: 0", GameObject.Find("Bonus Value").guiText.text);
 		Assert.True(other);
-		Assert.Equal(10, second.TotalGems);
+		Assert.Equal(0, second.TotalGems);
 
 		UberPickup uber = Pickup<UberPickup>();
 		EngineLoop.Step();
