@@ -162,8 +162,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			Resume(c => !c.waitsForFixed && c.readyFrame <= frameCount && c.resumeTime <= Time.time
-				&& (c.waitsFor == null || c.waitsFor.done));
+			Resume(c => !c.waitsForFixed && c.readyFrame <= frameCount && c.resumeTime <= Time.time);
 			Broadcast("LateUpdate");
 			foreach (Object obj in pendingDestroys.ToArray())
 			{
@@ -357,7 +356,6 @@ namespace UnityEngine
 			coroutine.readyFrame = frameCount + 1;
 			coroutine.resumeTime = 0;
 			coroutine.waitsForFixed = yielded is WaitForFixedUpdate;
-			coroutine.waitsFor = yielded as Coroutine;
 			WaitForSeconds wait = yielded as WaitForSeconds;
 			if (wait != null)
 			{

@@ -560,7 +560,6 @@ namespace UnityEngine
 		internal int readyFrame;
 		internal float resumeTime;
 		internal bool waitsForFixed;
-		internal Coroutine waitsFor;
 	}
 
 	public enum Space
