@@ -5,16 +5,6 @@ using Xunit;
 
 public class CourseTests : GameTest
 {
-	private static TikiPlayer Player(int index)
-	{
-		return (TikiPlayer)GameManager.Instance.CurrentSession.Players[index];
-	}
-
-	private static void Near(Vector3 expected, Vector3 actual)
-	{
-		Assert.True((expected - actual).magnitude < 0.001f, expected + " expected, got " + actual);
-	}
-
 	private static T Pickup<T>() where T : MonoBehaviour
 	{
 		T pickup = Scenes.Make(typeof(T).Name, null, typeof(T)).GetComponent<T>();
@@ -57,9 +47,7 @@ public class CourseTests : GameTest
 		Transform mask = ball.transform.Find("mask");
 		AudioSource grow = Scenes.Sound("Vortext Hit"), shrink = Scenes.Sound("Vortex Escape"), curse = Scenes.Sound("Curse");
 		PhysicMaterial normal = new PhysicMaterial(), bounce = new PhysicMaterial();
-		Input.SetButton("Fire1", true);
-		EngineLoop.Step();
-		Input.SetButton("Fire1", false);
+		Scenes.Fire();
 		HashSet<string> seen = new HashSet<string>();
 		for (int tries = 0; seen.Count < 4; tries++)
 		{
@@ -168,8 +156,8 @@ public class CourseTests : GameTest
 				EngineLoop.Step();
 			}
 			Assert.InRange(Time.time - start, 0.45f, 0.55f);
-			Near(exit.transform.position + Vector3.up, ball.transform.position);
-			Near(new Vector3(speed, 0, 0), ball.rigidbody.velocity);
+			AssertNear(exit.transform.position + Vector3.up, ball.transform.position, 0.001f);
+			AssertNear(new Vector3(speed, 0, 0), ball.rigidbody.velocity, 0.001f);
 			Assert.True(exit.audio.isPlaying);
 			teleporter.UseOriginalSpeed = false;
 			teleporter.AlternateExitSpeed = 7;
@@ -192,7 +180,7 @@ public class CourseTests : GameTest
 		Transform spin = Scenes.Make("Spin", ball.transform, typeof(SpinBall)).transform;
 
 		push.SendMessage("OnTriggerEnter", ball.collider);
-		Near(new Vector3(4, 0, 0), ball.rigidbody.velocity);
+		AssertNear(new Vector3(4, 0, 0), ball.rigidbody.velocity, 0.001f);
 		EngineLoop.Step();
 		EngineLoop.Step();
 		Assert.Equal(30, rotater.transform.eulerAngles.y, 3);
@@ -305,11 +293,11 @@ public class CourseTests : GameTest
 		Assert.Same(stone, one.renderer.sharedMaterial);
 		Assert.False(turned.renderer.enabled);
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 4, 5, 5, 5, 6, 7, 8 }, mesh.GetTriangleStrip(0));
-		Near(new Vector3(0, 0, 1), mesh.vertices[0]);
-		Near(Vector3.right, mesh.normals[0]);
-		Near(new Vector3(0, 0, -1), mesh.tangents[0]);
+		AssertNear(new Vector3(0, 0, 1), mesh.vertices[0], 0.001f);
+		AssertNear(Vector3.right, mesh.normals[0], 0.001f);
+		AssertNear(new Vector3(0, 0, -1), mesh.tangents[0], 0.001f);
 		Assert.Equal(-1, mesh.tangents[0].w);
-		Near(Vector3.right, mesh.vertices[5]);
+		AssertNear(Vector3.right, mesh.vertices[5], 0.001f);
 
 		Assert.Null(two.GetComponent<MeshFilter>());
 		foreach (Transform combined in two)
@@ -345,8 +333,8 @@ public class CourseTests : GameTest
 		ball.rigidbody.velocity = new Vector3(1, 2, 3);
 
 		pit.SendMessage("OnCollisionEnter", new Collision(ball, new Vector3(0, -1, 0)));
-		Near(new Vector3(x, y, z), ball.transform.position);
-		Near(stops ? Vector3.zero : new Vector3(1, 2, 3), ball.rigidbody.velocity);
+		AssertNear(new Vector3(x, y, z), ball.transform.position, 0.001f);
+		AssertNear(stops ? Vector3.zero : new Vector3(1, 2, 3), ball.rigidbody.velocity, 0.001f);
 		Assert.Equal(stops ? 1 : 0, ball.GetComponent<ParticleEmitter>().particleCount);
 		Assert.Equal(stops, ball.audio.isPlaying);
 		Assert.False(pit.audio.isPlaying);
@@ -383,7 +371,7 @@ public class CourseTests : GameTest
 
 		GameObject clone = GameObject.Find("Target(Clone)");
 		Assert.Same(clone.transform, test.MainCamera.GetComponent<SmoothFollow>().target);
-		Near(new Vector3(20, 0, 0), clone.rigidbody.velocity);
-		Near(Vector3.zero, target.rigidbody.velocity);
+		AssertNear(new Vector3(20, 0, 0), clone.rigidbody.velocity, 0.001f);
+		AssertNear(Vector3.zero, target.rigidbody.velocity, 0.001f);
 	}
 }

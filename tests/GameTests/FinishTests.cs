@@ -29,11 +29,6 @@ public class FinishTests : GameTest
 		return end;
 	}
 
-	private static TikiPlayer Player(int number)
-	{
-		return (TikiPlayer)GameManager.Instance.CurrentSession.Players[number - 1];
-	}
-
 	private static Texture MaskTexture(TikiPlayer player)
 	{
 		return player.Ball.Model.transform.Find("mask").renderer.material.mainTexture;
@@ -43,9 +38,9 @@ public class FinishTests : GameTest
 	public void TheTopThreeArePlacedThenRaisedThirdSecondFirstWhileTheCameraPansOntoTheTarget()
 	{
 		EndScreenManager end = Finish(40, 30, 50, 60);
-		TikiPlayer first = Player(2), second = Player(1), third = Player(3);
+		TikiPlayer first = Player(1), second = Player(0), third = Player(2);
 
-		Assert.Null(Player(4).Ball.Model);
+		Assert.Null(Player(3).Ball.Model);
 		Assert.Equal(end.FirstPlacePosition, first.Ball.Model.transform.position);
 		Assert.Equal(end.SecondPlacePosition, second.Ball.Model.transform.position);
 		Assert.Equal(MaskManager.GetMaskDataById(1).BallTexture, first.Ball.Model.transform.Find("ball").renderer.material.mainTexture);
@@ -83,13 +78,13 @@ public class FinishTests : GameTest
 		EndScreenManager end = Finish(players == 1 ? new[] { 40 } : new[] { 50, 40 });
 		EngineLoop.Run(2);
 
-		Assert.Equal(end.FirstPlacePosition.y + 1, Player(players).Ball.Model.transform.position.y, 3);
+		Assert.Equal(end.FirstPlacePosition.y + 1, Player(players - 1).Ball.Model.transform.position.y, 3);
 		Assert.True(end.FirstPlaceForceField.gameObject.active);
 		Assert.Equal(players == 2, end.SecondPlaceForceField.gameObject.active);
 		Assert.False(end.ThirdPlaceForceField.gameObject.active);
 		if (players == 2)
 		{
-			Assert.Equal(end.SecondPlacePosition.y + 1, Player(1).Ball.Model.transform.position.y, 3);
+			Assert.Equal(end.SecondPlacePosition.y + 1, Player(0).Ball.Model.transform.position.y, 3);
 		}
 	}
 

@@ -58,6 +58,19 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(Path.Combine(Home, "Documents", "Library", "Preferences"));
 	}
 
+	/// <summary>
+	/// The current session's player at that index.
+	/// </summary>
+	protected static TikiPlayer Player(int index)
+	{
+		return (TikiPlayer)GameManager.Instance.CurrentSession.Players[index];
+	}
+
+	protected static void AssertNear(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
+	{
+		Assert.True(Vector3.Distance(expected, actual) < tolerance, "expected " + expected + ", was " + actual);
+	}
+
 	public void Dispose()
 	{
 		Directory.Delete(Home, true);

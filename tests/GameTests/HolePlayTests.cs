@@ -10,11 +10,6 @@ public class HolePlayTests : GameTest
 		get { return TikiGamePlayManager.Instance; }
 	}
 
-	private static TikiPlayer Player(int index)
-	{
-		return (TikiPlayer)GameManager.Instance.CurrentSession.Players[index];
-	}
-
 	private static GameObject Ball(int index)
 	{
 		return Player(index).Ball.Model;
@@ -51,9 +46,7 @@ public class HolePlayTests : GameTest
 		Input.SetAxis("Mouse Y", -pull);
 		EngineLoop.Step();
 		Input.SetAxis("Mouse Y", 0);
-		Input.SetButton("Fire1", true);
-		EngineLoop.Step();
-		Input.SetButton("Fire1", false);
+		Scenes.Fire();
 	}
 
 	/// <summary>The ball rolls at speed on the surface for that long, touching it each frame.</summary>
@@ -79,11 +72,6 @@ public class HolePlayTests : GameTest
 	private static void MoveFlag(float distance)
 	{
 		GameObject.Find("Flag").transform.position = Tee + new Vector3(0, 0, distance);
-	}
-
-	private static void AssertNear(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
-	{
-		Assert.True(Vector3.Distance(expected, actual) < tolerance, "expected " + expected + ", was " + actual);
 	}
 
 	[Fact]

@@ -63,7 +63,7 @@ public class SaveGameTests : GameTest
 
 	static void Click(string name)
 	{
-		GameObject.Find(name).SendMessage("OnMouseDown");
+		Scenes.Click(name);
 		EngineLoop.Step();
 	}
 
@@ -94,9 +94,7 @@ public class SaveGameTests : GameTest
 		button.SendMessage("OnMouseUp");
 		State update = StateManager.GetStateByName("UpdateGameDialog");
 		Assert.True(update.gameObject.active);
-		Input.SetButton("Fire1", true);
-		EngineLoop.Step();
-		Input.SetButton("Fire1", false);
+		Scenes.Fire();
 		EngineLoop.Step();
 		Assert.False(button.active);
 		update.transform.Find("Yes").SendMessage("OnMouseUp");
@@ -243,9 +241,7 @@ public class SaveGameTests : GameTest
 	{
 		GameSession played = Scenes.PlayHole(1);
 		GameObject ball = ((TikiPlayer)played.Players[0]).Ball.Model;
-		Input.SetButton("Fire1", true);
-		EngineLoop.Step();
-		Input.SetButton("Fire1", false);
+		Scenes.Fire();
 		EngineLoop.Run(0.5f);
 		ball.rigidbody.velocity = ball.transform.forward * 0.1f;
 		GameObject ground = Scenes.Make("Ground", null);

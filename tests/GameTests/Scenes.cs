@@ -177,13 +177,21 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// The aiming player putts softly (1 a second) at the flag 10 ahead, and the ball drops in.
+	/// Fire1 held for one frame: the aiming player shoots.
 	/// </summary>
-	public static void SinkPutt(GameObject ball)
+	public static void Fire()
 	{
 		Input.SetButton("Fire1", true);
 		EngineLoop.Step();
 		Input.SetButton("Fire1", false);
+	}
+
+	/// <summary>
+	/// The aiming player putts softly (1 a second) at the flag 10 ahead, and the ball drops in.
+	/// </summary>
+	public static void SinkPutt(GameObject ball)
+	{
+		Fire();
 		EngineLoop.Run(10f);
 		GameObject.Find("Flag").SendMessage("OnTriggerEnter", ball.collider);
 	}
