@@ -50,6 +50,10 @@ public class DeleteSavedGame : MonoBehaviour
 			{
 				if (session == Session)
 				{
+					if (TikiLoadGameManager.CurrentSession == session)
+					{
+						TikiLoadGameManager.CurrentSession = null;
+					}
 					sessions.Sessions.Remove(session);
 					break;
 				}

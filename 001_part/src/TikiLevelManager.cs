@@ -461,10 +461,20 @@ public class TikiLevelManager : MonoBehaviour, ILevelManager
 				int lowestScore = 0;
 				foreach( TikiPlayer player in GameManager.Instance.CurrentSession.Players )
 				{
-					Vector3 position;
+					Vector3 position = new Vector3( 
+						hole.StartPosition.X, hole.StartPosition.Y, hole.StartPosition.Z );
 					Quaternion rotation = new Quaternion( );
+					Vector3 anAngle2 = new Vector3(hole.StartRotation.X, hole.StartRotation.Y, hole.StartRotation.Z);
+					rotation.eulerAngles = anAngle2;
 					
-					if( GameManager.Instance.IsLoadedGame )
+					if( GameManager.Instance.CurrentSession.Players.Count > 1 )
+					{
+						float balloffset = GameManager.Instance.CurrentSession.Players.Count * ballSpread;
+						position = new Vector3(position.x - balloffset + GameManager.Instance.CurrentSession.Players.IndexOf(player) * ballSpread + (balloffset / 2), position.y, position.z);
+					}
+					
+					// A player who has not shot on the saved hole stays on its tee.
+					if( GameManager.Instance.IsLoadedGame && player.CurrentScore.Value > 0 )
 					{
 						GameVector3 gameVector = ( player != GameManager.Instance.CurrentSession.CurrentPlayer ) ? player.CurrentStroke.EndPosition : player.CurrentStroke.StartPosition;
 						GameVector3 gameVector3 = ( player != GameManager.Instance.CurrentSession.CurrentPlayer ) ? player.CurrentStroke.EndRotation : player.CurrentStroke.StartRotation;
@@ -474,20 +484,9 @@ public class TikiLevelManager : MonoBehaviour, ILevelManager
 						Vector3 anAngle = new Vector3(gameVector3.X, gameVector3.Y, gameVector3.Z);
 						rotation.eulerAngles = anAngle;
 					}
-					else
+					else if( !GameManager.Instance.IsLoadedGame )
 					{
-						position = new Vector3( 
-							hole.StartPosition.X, hole.StartPosition.Y, hole.StartPosition.Z );
-						Vector3 anAngle2 = new Vector3(hole.StartRotation.X, hole.StartRotation.Y, hole.StartRotation.Z);
-						rotation.eulerAngles = anAngle2;
-						
 						player.Finished = false;
-						
-						if( GameManager.Instance.CurrentSession.Players.Count > 1 )
-						{
-							float balloffset = GameManager.Instance.CurrentSession.Players.Count * ballSpread;
-							position = new Vector3(position.x - balloffset + GameManager.Instance.CurrentSession.Players.IndexOf(player) * ballSpread + (balloffset / 2), position.y, position.z);
-						}
 						
 						if( player.ScoreList.Count > 0 )
 						{

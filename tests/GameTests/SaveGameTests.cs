@@ -214,6 +214,26 @@ public class SaveGameTests : GameTest
 	}
 
 	[Fact]
+	public void DeletingTheChosenGameLeavesNoneToLoadButDeletingAnotherKeepsTheChoice()
+	{
+		ShowSavedGames("Lono's Lagoon", "Lost Temple");
+		Transform dialog = StateManager.GetStateByName("YesNoDialog").transform;
+		Row(1).Find("Hotspot").SendMessage("OnMouseDown");
+
+		Row(0).Find("Delete").SendMessage("OnMouseUp");
+		dialog.Find("Yes").SendMessage("OnMouseUp");
+		EngineLoop.Step();
+		Assert.Equal("Game 2", TikiLoadGameManager.CurrentSession.Name);
+
+		Row(0).Find("Delete").SendMessage("OnMouseUp");
+		dialog.Find("Yes").SendMessage("OnMouseUp");
+		EngineLoop.Step();
+		Click("Load");
+		Assert.Equal("TitleScreen", Application.loadedLevelName);
+		Assert.Null(GameManager.Instance.CurrentSession);
+	}
+
+	[Fact]
 	public void DeletingASavedGameAsksThenRemovesItFromTheFileAndTheBoard()
 	{
 		ShowSavedGames("Lono's Lagoon", "Lost Temple");
@@ -270,6 +290,24 @@ public class SaveGameTests : GameTest
 		Assert.NotEqual(Scenes.FlagPosition + new Vector3(0, 0, -10), rest);
 		Assert.Equal(rest, player.Ball.Model.transform.position);
 		Assert.Equal(1, ((Score)Assert.Single(player.ScoreList)).Value);
+	}
+
+	[Fact]
+	public void ALoadedGamePutsPlayersWhoHaveNotShotOnTheHoleSideBySideOnItsTee()
+	{
+		GameSession played = Scenes.PlayHole(2);
+		Vector3[] tee = { Player(0).Ball.Model.transform.position, Player(1).Ball.Model.transform.position };
+		played.Name = "Saved";
+		GameManager.Instance.SaveGameData();
+		TikiGamePlayManager.Instance.StopPlay();
+		OpenSavedGames();
+
+		Row(0).Find("Hotspot").SendMessage("OnMouseDown");
+		Click("Load");
+
+		Assert.Equal("Course1Hole7", Application.loadedLevelName);
+		Assert.NotEqual(tee[0], tee[1]);
+		Assert.Equal(tee, new[] { Player(0).Ball.Model.transform.position, Player(1).Ball.Model.transform.position });
 	}
 
 	[Theory]
