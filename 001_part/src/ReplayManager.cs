@@ -259,6 +259,7 @@ public class ReplayManager : MonoBehaviour
 
 		state = PlaybackStates.Stopped;
 		StopCoroutine("PlaybackRecording");
+		playbackMarkers.Clear();
 
 		foreach (ReplayTargetBase target in replayTargets)
 		{

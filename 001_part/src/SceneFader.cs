@@ -66,6 +66,8 @@ public class SceneFader : MonoBehaviour
 	{
 		if (t != null)
 		{
+			// A new fade takes over from one still running.
+			StopCoroutine("BeginFade");
 			StartCoroutine("BeginFade", direction);
 		}
 	}

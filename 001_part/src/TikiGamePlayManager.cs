@@ -1031,7 +1031,12 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
     public void ReplayFinished(object sender, float time)
     {
         ReplayManager.Instance.OnPlaybackMarkerReached -= new ReplayTimeChangedEventHandler(ReplayFinished);
-        StartCoroutine("FinishReplay");
+        //a replay ends once, by its marker or by a skip
+        if (shotState == ShotStates.Replaying)
+        {
+            shotState = ShotStates.Ready;
+            StartCoroutine("FinishReplay");
+        }
     }
 
     IEnumerator FinishReplay()

@@ -236,6 +236,23 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
+	public void TheLastSinkDuringTheFadeBackFromAReplayStillShowsTheScoreSheet()
+	{
+		Scenes.PlayHole(2);
+		Scenes.Fire();
+		EngineLoop.Run(8);
+		Roll(Ball(0), 0.1f, 0.3f);
+		Scenes.SinkPutt(Ball(1));
+		EngineLoop.Run(22.5f);
+		Assert.Same(Ball(0), Play.ActiveBall);
+		Assert.True(SceneFader.Instance.IsFading);
+
+		Sink(0);
+		EngineLoop.Run(3);
+		Assert.True(StateManager.GetStateByName("Score Sheet").StateEnabled);
+	}
+
+	[Fact]
 	public void J21MasksSleepWakeOnTheShotAndReturnToTheirScale()
 	{
 		Scenes.PlayHole(1);

@@ -50,6 +50,51 @@ public class ReplayTests : GameTest
 	}
 
 	/// <summary>
+	/// The player sinks a 6 s putt, whose replay (10.5 s, its marker at 8.5 s) starts 6.5 s later,
+	/// and skips it 0.6 s in; the turn passes 3 s after the skip.
+	/// </summary>
+	private static void SinkAndSkipReplay(int player)
+	{
+		Scenes.SinkPutt(Player(player).Ball.Model, 6);
+		EngineLoop.Run(7.1f);
+		GameObject.Find("Skip Replay").SendMessage("OnMouseDown");
+		EngineLoop.Run(3.5f);
+	}
+
+	[Fact]
+	public void EveryReplayOnAHoleCanBeSkipped()
+	{
+		GameSession session = Scenes.PlayHole(3);
+		SinkAndSkipReplay(0);
+		Assert.Equal(1, session.CurrentPlayerIndex);
+		SinkAndSkipReplay(1);
+		Assert.Equal(2, session.CurrentPlayerIndex);
+	}
+
+	[Fact]
+	public void ASkipAfterTheMarkerDoesNotEndTheReplayTwice()
+	{
+		GameSession session = Scenes.PlayHole(3);
+		Scenes.SinkPutt(Player(0).Ball.Model, 6);
+		EngineLoop.Run(15.3f);
+		GameObject.Find("Skip Replay").SendMessage("OnMouseDown");
+		EngineLoop.Run(5);
+		Assert.Equal(1, session.CurrentPlayerIndex);
+	}
+
+	[Fact]
+	public void AReplayAfterASkippedOneEndsAtItsOwnMarker()
+	{
+		GameSession session = Scenes.PlayHole(3);
+		SinkAndSkipReplay(0);
+		Scenes.SinkPutt(Player(1).Ball.Model);
+		EngineLoop.Run(6.5f + 12.5f + 2.5f);
+		Assert.Equal(1, session.CurrentPlayerIndex);
+		EngineLoop.Run(1);
+		Assert.Equal(2, session.CurrentPlayerIndex);
+	}
+
+	/// <summary>
 	/// A recorder and an animated box going 1 a second along x, recorded for a second unless it
 	/// left the recorder's targets first.
 	/// </summary>

@@ -187,12 +187,13 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// The aiming player putts softly (1 a second) at the flag 10 ahead, and the ball drops in.
+	/// The aiming player putts softly (1 a second) at the flag 10 ahead, and the ball drops in after
+	/// that many seconds.
 	/// </summary>
-	public static void SinkPutt(GameObject ball)
+	public static void SinkPutt(GameObject ball, float seconds = 10f)
 	{
 		Fire();
-		EngineLoop.Run(10f);
+		EngineLoop.Run(seconds);
 		GameObject.Find("Flag").SendMessage("OnTriggerEnter", ball.collider);
 	}
 
