@@ -209,19 +209,27 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		private Material shared;
+		private Material[] shared = new Material[0];
 		private bool instanced;
 
+		/// <summary>The first of the materials.</summary>
 		public Material sharedMaterial
 		{
-			get { return shared; }
-			set { shared = value; }
+			get { return shared.Length > 0 ? shared[0] : null; }
+			set
+			{
+				if (shared.Length == 0)
+				{
+					shared = new Material[1];
+				}
+				shared[0] = value;
+			}
 		}
 
 		public Material[] sharedMaterials
 		{
-			get { return shared == null ? new Material[0] : new[] { shared }; }
-			set { shared = value.Length > 0 ? value[0] : null; }
+			get { return (Material[])shared.Clone(); }
+			set { shared = (Material[])value.Clone(); }
 		}
 
 		/// <summary>As in Unity, the first read gives this renderer its own copy of the shared material.</summary>
@@ -231,20 +239,21 @@ namespace UnityEngine
 			{
 				if (!instanced)
 				{
-					shared = shared == null ? new Material() : new Material(shared);
+					sharedMaterial = sharedMaterial == null ? new Material() : new Material(sharedMaterial);
 					instanced = true;
 				}
-				return shared;
+				return sharedMaterial;
 			}
 			set
 			{
-				shared = value;
+				sharedMaterial = value;
 				instanced = true;
 			}
 		}
 
 		internal override void Copied()
 		{
+			shared = (Material[])shared.Clone();
 			instanced = false;
 		}
 	}

@@ -46,6 +46,21 @@ namespace UnityEngine
 			return a + (b - a) * Clamp01(t);
 		}
 
+		/// <summary>Lerp between two angles in degrees, the short way round.</summary>
+		public static float LerpAngle(float a, float b, float t)
+		{
+			float delta = (b - a) % 360f;
+			if (delta > 180f)
+			{
+				delta -= 360f;
+			}
+			else if (delta < -180f)
+			{
+				delta += 360f;
+			}
+			return a + delta * Clamp01(t);
+		}
+
 	}
 
 	public struct Vector2

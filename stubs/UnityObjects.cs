@@ -207,9 +207,10 @@ namespace UnityEngine
 			return found.Length > 0 ? found[0] : null;
 		}
 
+		/// <summary>As in Unity 3, only the components of active objects: each object's own flag counts.</summary>
 		public Component[] GetComponentsInChildren(Type type)
 		{
-			List<Component> found = new List<Component>(GetComponents(type));
+			List<Component> found = new List<Component>(active ? GetComponents(type) : new Component[0]);
 			foreach (Transform child in transform.Children())
 			{
 				found.AddRange(child.gameObject.GetComponentsInChildren(type));

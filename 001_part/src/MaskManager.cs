@@ -17,6 +17,11 @@ public class MaskManager:MonoBehaviour {
         if(MaskIcon!=null) {
             MaskIconScale = MaskIcon.transform.localScale;
         }
+    }
+
+    // Read once every Awake has run, so the scene's own level manager is the instance.
+    void Start()
+    {
         if(TikiLevelManager.Instance!=null && TikiLevelManager.Instance.GolfBallNormal!=null) {
             MaskBallScale = TikiLevelManager.Instance.GolfBallNormal.transform.Find("mask").localScale;
         }

@@ -1,7 +1,8 @@
 /*
- * The camera behaviour that trails the active ball: each LateUpdate it moves smoothly towards a
- * point distance behind its target (against the target's facing about the Y axis) and height
- * above it, and looks at the target. With no target it stays where it is.
+ * The camera behaviour that trails the active ball: each LateUpdate it turns its own bearing about
+ * the Y axis smoothly toward the target's facing, moves smoothly towards a point distance behind
+ * its target on that bearing and height above it, and looks at the target. Whatever else turns the
+ * camera (a Rotater on the same object) turns that bearing too. With no target it stays where it is.
  */
 using UnityEngine;
 
@@ -20,6 +21,7 @@ public class SmoothFollow : MonoBehaviour
 	public float maxHeight = 15.0f;
 	
 	public float damping = 3.0f;
+	public float rotationDamping = 3.0f;
 	
 	#endregion
 	
@@ -29,7 +31,8 @@ public class SmoothFollow : MonoBehaviour
 	{
 		if (target != null)
 		{
-			transform.position = Vector3.Lerp(transform.position, WantedPosition(), damping * Time.deltaTime);
+			float bearing = Mathf.LerpAngle(transform.eulerAngles.y, target.eulerAngles.y, rotationDamping * Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position, WantedPosition(bearing), damping * Time.deltaTime);
 			transform.LookAt(target);
 		}
 	}
@@ -41,7 +44,7 @@ public class SmoothFollow : MonoBehaviour
 	{
 		if (target != null)
 		{
-			transform.position = WantedPosition();
+			transform.position = WantedPosition(target.eulerAngles.y);
 			transform.LookAt(target);
 		}
 	}
@@ -52,9 +55,9 @@ public class SmoothFollow : MonoBehaviour
 		height = maxHeight;
 	}
 	
-	protected Vector3 WantedPosition()
+	protected Vector3 WantedPosition(float bearing)
 	{
-		Quaternion facing = Quaternion.Euler(0, target.eulerAngles.y, 0);
+		Quaternion facing = Quaternion.Euler(0, bearing, 0);
 		return target.position - facing * Vector3.forward * distance + Vector3.up * height;
 	}
 	

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -311,6 +312,26 @@ public class CourseTests : GameTest
 			}
 		}
 		Assert.Equal(5, two.childCount);
+	}
+
+	[Fact]
+	public void CombineChildrenPairsEachOfARenderersMaterialsWithItsSubmeshAndLeavesInactivePartsOut()
+	{
+		Material stone = new Material(), moss = new Material();
+		Transform rock = Scenes.Make("Rock", null, typeof(CombineChildren)).transform;
+		MeshFilter mossy = Part(rock, stone, 3, new[] { 0, 1, 2 });
+		mossy.sharedMesh.SetTriangleStrip(new[] { 2, 1, 0 }, 1);
+		mossy.renderer.sharedMaterials = new[] { stone, moss, moss };
+		Part(rock, stone, 4, new[] { 0, 1, 2, 3 }).gameObject.active = false;
+
+		EngineLoop.Step();
+
+		Mesh[] meshes = new[] { stone, moss }.Select(material => rock.Cast<Transform>()
+			.Single(child => child.name == "Combined mesh" && child.renderer.sharedMaterial == material).GetComponent<MeshFilter>().sharedMesh).ToArray();
+		Assert.Equal(new[] { 0, 1, 2 }, meshes[0].GetTriangleStrip(0));
+		Assert.Equal(6, meshes[1].vertices.Length);
+		Assert.Equal(new[] { 2, 1, 0 }, meshes[1].GetTriangleStrip(0).Take(3));
+		Assert.Equal(new[] { 5, 4, 3 }, meshes[1].GetTriangleStrip(0).Reverse().Take(3).Reverse());
 	}
 
 	[Theory]

@@ -71,6 +71,19 @@ public class FinishTests : GameTest
 	}
 
 	[Theory]
+	[InlineData(2, 8, 16)]
+	[InlineData(4, 20, 30)]
+	public void TheCameraTurnsAroundTheTargetWhileItPansInTheMoreTheFasterTheRotater(float speed, float least, float most)
+	{
+		EndScreenManager end = Finish(40);
+		end.EndRotationSpeed = speed;
+		EngineLoop.Run(3);
+		Vector3 offset = GameObject.Find("Complete Camera Rig").transform.position - end.CameraTarget.position;
+		float bearing = Mathf.Rad2Deg * (float)System.Math.Atan2(offset.x, offset.z);
+		Assert.InRange(180 - Mathf.Abs(bearing), least, most);
+	}
+
+	[Theory]
 	[InlineData(1)]
 	[InlineData(2)]
 	public void WithOneOrTwoPlayersOnlyTheirPlacesAreRaisedEachOnce(int players)

@@ -269,10 +269,7 @@ public class HolePlayTests : GameTest
 		Shoot(1);
 		Assert.Equal("0 hit", Texture(mask));
 		Assert.False(voice.loop);
-		EngineLoop.Run(0.2f);
-		Assert.True(mask.localScale.x > 0.5f);
-		EngineLoop.Run(0.4f);
-		Assert.Equal(0.5f, mask.localScale.x);
+		EngineLoop.Run(0.6f);
 		Assert.Equal("0 normal", Texture(mask));
 
 		Player(0).TotalGems++;
@@ -282,6 +279,18 @@ public class HolePlayTests : GameTest
 		Vector3 toCamera = camera.position - mask.position;
 		EngineLoop.Step();
 		AssertNear(new Vector3(toCamera.x, 0, toCamera.z).normalized, mask.forward, 0.05f);
+	}
+
+	[Fact]
+	public void J21AHitMaskGrowsThenGoesBackToThePrefabScaleThoughMaskManagerWakesFirst()
+	{
+		Scenes.PlayHole(1);
+		Transform mask = Ball(0).transform.Find("mask");
+		Shoot(1);
+		EngineLoop.Run(0.2f);
+		Assert.True(mask.localScale.x > 0.5f);
+		EngineLoop.Run(0.4f);
+		Assert.Equal(0.5f, mask.localScale.x);
 	}
 
 	[Fact]

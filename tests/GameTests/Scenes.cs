@@ -97,8 +97,9 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A hole scene as the game looks it up: the masks, the boot object with the fader, replay,
-	/// audio and mask managers beside it, the level GUI and its states (the gem bonus texts, the
+	/// A hole scene as the game looks it up: the masks, the mask manager on an object of its own
+	/// that wakes before the Game Manager, the boot object with the fader, replay and audio managers
+	/// beside it, the level GUI and its states (the gem bonus texts, the
 	/// score sheet, the replay's skip button), the M-key dialog, the registered sounds, the hole
 	/// number texts, the main and guide cameras and the flag.
 	/// </summary>
@@ -108,7 +109,8 @@ public static class Scenes
 		{
 			Mask(id);
 		}
-		GameManager manager = Boot(false, typeof(SceneFader), typeof(ReplayManager), typeof(AudioManager), typeof(MaskManager));
+		MaskManager masks = Make("Mask Manager", null, typeof(MaskManager)).GetComponent<MaskManager>();
+		GameManager manager = Boot(false, typeof(SceneFader), typeof(ReplayManager), typeof(AudioManager));
 		manager.GetComponent<TikiLevelManager>().GolfBallNormal = ballPrefab;
 		manager.GetComponent<SceneFader>().TargetGUITexture = Make("Cover", null, typeof(GUITexture)).guiTexture;
 		manager.GetComponent<SceneFader>().EndColor = new Color(0, 0, 0, 1);
@@ -123,7 +125,7 @@ public static class Scenes
 		Make("Power Meter", hud.transform);
 		Make("Camera Icon", hud.transform, typeof(GUITexture));
 		Make("Skip Level", hud.transform, typeof(SkipLevel));
-		manager.GetComponent<MaskManager>().MaskIcon = Make("Mask Icon", hud.transform, typeof(GUITexture)).guiTexture;
+		masks.MaskIcon = Make("Mask Icon", hud.transform, typeof(GUITexture)).guiTexture;
 		foreach (string state in new[] { "Game Menu", "Score Sheet", "Fly Over", "Replay", "Replay Graphic", "Hole In One" })
 		{
 			State(state, gui.transform);
