@@ -99,9 +99,9 @@ public static class Scenes
 	/// <summary>
 	/// A hole scene as the game looks it up: the masks, the mask manager on an object of its own
 	/// that wakes before the Game Manager, the boot object with the fader, replay and audio managers
-	/// beside it, the level GUI and its states (the gem bonus texts, the
-	/// score sheet, the replay's skip button), the M-key dialog, the registered sounds, the hole
-	/// number texts, the main and guide cameras and the flag.
+	/// beside it, the level GUI and its states (the gem bonus texts, the score sheet, the replay's
+	/// skip button), the M-key dialog, the registered sounds, the hole number texts, the main and
+	/// guide cameras and the flag.
 	/// </summary>
 	public static void Hole(GameObject ballPrefab)
 	{
