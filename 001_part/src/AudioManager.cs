@@ -178,8 +178,8 @@ public class AudioManager : MonoBehaviour {
 		{
 			if(audio.Source != null)
 			{
-				// This writes the raw begin volume, without multiplying by InitVolume.
-				audio.Source.volume = currentfadeVolume;
+				// Scaled like every later frame, from the registered volume and the master volume.
+				audio.Source.volume = beginVolume * audio.InitVolume * masterVolume;
 			}
 		}
 		
@@ -190,20 +190,19 @@ public class AudioManager : MonoBehaviour {
 			
 			if(currentTime > duration)
 			{
-				// Capping the time means the last steps all evaluate the tween at the full
-				// duration.
+				// Capping the time means the last step lands exactly on endVolume.
 				currentTime = duration;
 			}
 			
 			//Tweening!
-			currentfadeVolume = Tweening.Tween(AudioFadeType, currentTime, beginVolume, currentVolume, duration);
+			currentfadeVolume = currentTime < duration ? Tweening.Tween(AudioFadeType, currentTime, beginVolume, currentVolume, duration) : endVolume;
 			
 			//muda volume de cada audio registrado
 			foreach(AudioEntry audio in audioList)
 			{
 				if(audio.Source != null)
 				{
-					audio.Source.volume = currentfadeVolume * audio.InitVolume;
+					audio.Source.volume = currentfadeVolume * audio.InitVolume * masterVolume;
 				}
 			}
 			

@@ -164,15 +164,15 @@ public class FadeTexture : MonoBehaviour {
                 Texture.gameObject.active = true;
             }
 
-            // For FadeIn, a clip that is not playing is started, and one already playing is
-            // stopped.
+            // For FadeIn, a clip that is not playing is started, and one already playing starts
+            // over, so the ramp from volume 0 is heard.
             if (FadeAudio && AudioFadeMode == AudioFadeModes.FadeIn && !AudioClip.isPlaying)
             {
                 AudioClip.Play();
             }
             else if (FadeAudio && AudioFadeMode == AudioFadeModes.FadeIn && AudioClip.isPlaying)
             {
-                AudioClip.Stop();
+                AudioClip.Play();
             }
         }
     }

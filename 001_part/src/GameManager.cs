@@ -158,10 +158,10 @@ public class GameManager : MonoBehaviour
 	{
 		get
 		{
-			// Joins GameDataPath and a fixed file name with the platform's separator character;
+			// Joins GameDataPath and GameDataFileName with the platform's separator character;
 			// SaveGameData and LoadGameData both use this path.
 			return GameDataPath + Path.DirectorySeparatorChar +
-			"com.dralebex.tikimagicminigolf.plist";
+			GameDataFileName;
 		}
 	}
 	
@@ -442,7 +442,7 @@ public class GameManager : MonoBehaviour
 		StateManager.Clear();
 		
 		// isInitialized is static, so the initializer runs once per application run; every later
-		// Awake, such as one after a scene load, calls StopPlay instead, which needs a game play
+		// Awake, such as one after a scene load, calls StopPlay instead when there is a game play
 		// manager.
 		if(LoadedGameInitializer != null)
 		{
@@ -462,7 +462,7 @@ public class GameManager : MonoBehaviour
 				
 				Debug.Log("Initialized Game");
 			}
-			else
+			else if(LoadedGamePlayManager != null)
 			{
 				LoadedGamePlayManager.StopPlay();
 			}
@@ -474,7 +474,7 @@ public class GameManager : MonoBehaviour
 				Debug.Log("Continuing session...");
 				LoadedLevelManager.InitializeLevel(CurrentSession.CurrentLevel);
 				
-				if(CurrentSession.CurrentLevel.IsPlayable)
+				if(CurrentSession.CurrentLevel.IsPlayable && LoadedGamePlayManager != null)
 				{
 					LoadedGamePlayManager.BeginPlay();
 				}

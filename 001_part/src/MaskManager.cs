@@ -100,6 +100,7 @@ public class MaskManager:MonoBehaviour {
              switch(state) {
                 
                  case MaskStates.Idle:
+                         instance.StopCoroutine("DoMaskSleeping");
                          maskTransform = player.Ball.Model.transform.Find("mask");
 
                          maskTransform.renderer.material.mainTexture = GetMaskDataById(player.MaskId).GetTextureByEmotion(MaskEmotions.Normal);
@@ -115,7 +116,7 @@ public class MaskManager:MonoBehaviour {
                          }
                      break;
                  case MaskStates.Sleeping:
-            
+                         instance.StopCoroutine("DoMaskSleeping");
                          instance.StartCoroutine("DoMaskSleeping",player);
                      break;
                  case MaskStates.Hit:

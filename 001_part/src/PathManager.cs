@@ -92,7 +92,8 @@ public class PathManager : MonoBehaviour
         // don't worry about reversing, we'll check the size of the wayPointList.
         isPingPonging = false;
         int index = 0;
-        WayPoint lastPoint = new WayPoint();
+        // the first leg starts where the target is
+        WayPoint lastPoint = new WayPoint(Target.position, 0);
         while (true)
         {
             bool cycleFinished = false;
@@ -151,7 +152,7 @@ public class PathManager : MonoBehaviour
             else if (cycleFinished)
             {
                 index = 0;
-                lastPoint = new WayPoint();
+                lastPoint = new WayPoint(Target.position, 0);
             }
             else
             {

@@ -59,6 +59,7 @@ public class ReplayManager : MonoBehaviour
 	private	float					time;
 	private PlaybackStates			state;
 	private	int						frameIndex;
+	private	int						nextId;
 
 	private ArrayList				replayTargets;	// Objects that implement ReplayTargetBase that can be tracked
 	private ArrayList				recordedFrames; // The list of ReplayFrames that make up the recording
@@ -118,7 +119,7 @@ public class ReplayManager : MonoBehaviour
 	{
 		if (target != null && (!replayTargets.Contains(target)))
 		{
-			target.Id = replayTargets.Count;
+			target.Id = nextId++;
 			replayTargets.Add(target);
 		}
 	}
@@ -146,7 +147,15 @@ public class ReplayManager : MonoBehaviour
 
 	public ReplayTargetBase GetReplayTargetById(int id)
 	{
-		return replayTargets[id] as ReplayTargetBase;
+		foreach (ReplayTargetBase target in replayTargets)
+		{
+			if (id == target.Id)
+			{
+				return target;
+			}
+		}
+
+		return null;
 	}
 
 	#endregion
@@ -249,6 +258,7 @@ public class ReplayManager : MonoBehaviour
 		frameIndex = 0;
 
 		state = PlaybackStates.Playing;
+		StopCoroutine("PlaybackRecording");
 		StartCoroutine("PlaybackRecording");
 	}
 

@@ -58,7 +58,7 @@ public abstract class ReplayTargetBase : MonoBehaviour
 	#region Private Fields
 
 	protected bool isReplayMode;
-	public int id;		// The id of this object (same as index in replayTargets)
+	public int id;		// The id of this object (given in the order of registration, never reused)
 
 	#endregion
 	

@@ -130,7 +130,8 @@ public class SceneFader : MonoBehaviour
 				greenCurrent = Tweening.Tween(FadeType, elapsed, beginColor.g, greenDiff, FadeDuration);
 				blueCurrent = Tweening.Tween(FadeType, elapsed, beginColor.b, blueDiff, FadeDuration);
 				alphaCurrent = Tweening.Tween(FadeType, elapsed, beginColor.a, alpaDiff, FadeDuration);
-				t.color = new Color(redCurrent, greenCurrent, blueCurrent, alphaCurrent);
+				// The last step lands exactly on endColor, which ends the loop.
+				t.color = elapsed < FadeDuration ? new Color(redCurrent, greenCurrent, blueCurrent, alphaCurrent) : endColor;
 			}
 
 			yield return 0;

@@ -9,6 +9,8 @@ public class StartNewGame : MonoBehaviour
 	void OnMouseDown()
 	{
 		SceneFader fader = SceneFader.Instance;
+		// Once, however often it is clicked.
+		fader.SceneFadeEnd -= CreateNewGameSession;
 		fader.SceneFadeEnd += CreateNewGameSession;
 		fader.DisableCoverOnFinish = false;
 		fader.FadeDuration = 1.0f;
@@ -18,6 +20,7 @@ public class StartNewGame : MonoBehaviour
 
 	public void CreateNewGameSession(object sender, float time)
 	{	
+		SceneFader.Instance.SceneFadeEnd -= CreateNewGameSession;
 		GameManager manager = GameManager.Instance;
 		
 		GameSession session = manager.CreateGameSession(NumberOfPlayers, "new");

@@ -27,7 +27,6 @@ public class Teleporter : MonoBehaviour
     {
         GameObject contactObject = collider.gameObject;
         EnterSpeed = contactObject.transform.rigidbody.velocity.magnitude;
-        contactObject.transform.rigidbody.velocity = new Vector3(0f, 0f, 0f);
 
         GolfBall golfBall = null;
         TikiPlayer player = null;
@@ -52,6 +51,7 @@ public class Teleporter : MonoBehaviour
                 return;
             }
 
+            contactObject.transform.rigidbody.velocity = new Vector3(0f, 0f, 0f);
             golfBall.State = GolfBallStates.HiddenNoMask;
 
             if (StartSound != null)
@@ -64,11 +64,11 @@ public class Teleporter : MonoBehaviour
                 StartEmitter.Emit();
             }
 
-            StartCoroutine("DoTeleport", golfBall);
+            StartCoroutine(DoTeleport(golfBall, EnterSpeed));
         }
     }
 
-    protected IEnumerator DoTeleport(GolfBall golfBall)
+    protected IEnumerator DoTeleport(GolfBall golfBall, float enterSpeed)
     {
         float delayTime = 0f;
 
@@ -95,7 +95,7 @@ public class Teleporter : MonoBehaviour
                 EndPoint.transform.position.x + EndOffset.x,
                 EndPoint.transform.position.y + EndOffset.y,
                 EndPoint.transform.position.z + EndOffset.z);
-        float exitSpeed = UseOriginalSpeed == true ? EnterSpeed : AlternateExitSpeed;
+        float exitSpeed = UseOriginalSpeed == true ? enterSpeed : AlternateExitSpeed;
         contactObject.transform.rigidbody.velocity = EndPoint.transform.TransformDirection(Vector3.forward * exitSpeed);
     }
 }

@@ -631,7 +631,8 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
             }
 			
             //check all balls to see if any of them have fallen off the course into a pit. if they do, we need to respawn the ball at the previous location and increase the score by one.
-            foreach (GolfBall ball in registeredBalls)
+            //a copy, since a redrop may switch players and register the next one's ball.
+            foreach (GolfBall ball in registeredBalls.ToArray())
             {
                 if (ball.Model != null)
                 {

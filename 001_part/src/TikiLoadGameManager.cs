@@ -75,14 +75,14 @@ public class TikiLoadGameManager : MonoBehaviour {
 	public static void Clear() {
 		currentSession = null;
 		if (Table != null) {
-			// Clear out game info
+			// Clear out game info: the rows under the table
 			ArrayList list = new ArrayList();
-			foreach (Component c in Table.GetComponents(typeof(Component))) {
-				list.Add(c);
+			foreach (Transform row in Table) {
+				list.Add(row.gameObject);
 			}
 			
 			while (list.Count > 0) {
-				Destroy( (Component) list[list.Count-1]);
+				Destroy( (GameObject) list[list.Count-1]);
 				list.Remove(list[list.Count-1]);
 			}
 		}		

@@ -15,7 +15,7 @@ public class TikiScaleAndFadeOutState : TikiScaleAndFadeState {
 	/*! Controlls scaling and fading of the objects. */
 	protected override IEnumerator StartEffect () {
 
-		// Unlike the base, time is cleared first, so a re-activation replays the full intro
+		// time is cleared first, as Activate does, so a re-activation replays the full intro
 		// instead of starting at the value left by the outro.
 		time = 0.0f;
 
@@ -85,9 +85,8 @@ public class TikiScaleAndFadeOutState : TikiScaleAndFadeState {
 		{
 			time += Time.deltaTime;
 
-			// Alpha runs from 0.5 down to 0 for both GUITextures and GUITexts, so GUITexts start
-			// the outro at half alpha after ending the intro at full; NoFade tags are not checked
-			// here, so every child fades.
+			// Alpha runs down to 0 from where the intro left it, 0.5 for GUITextures and 1 for
+			// GUITexts; NoFade tags are not checked here, so every child fades.
 			float fd = Tweening.Tween (TweeningTypes.EaseInOutQuadratic,time,0.5f,-0.5f,OutroDuration);
 		
 			Component[] comp = transform.gameObject.GetComponentsInChildren(typeof(GUITexture));
@@ -97,6 +96,8 @@ public class TikiScaleAndFadeOutState : TikiScaleAndFadeState {
 					GUITexture guiText = (GUITexture)comp[i];
 					guiText.color = new Color(guiText.color.r,guiText.color.g,guiText.color.b,fd);
 			}
+
+			fd = Tweening.Tween (TweeningTypes.EaseInOutQuadratic,time,1.0f,-1.0f,OutroDuration);
 
 			Component[] tex = transform.gameObject.GetComponentsInChildren(typeof(GUIText));
 

@@ -1,8 +1,8 @@
 /*
  * Grows the object from zero to just past EndScale while fading its child GUITextures and GUITexts
- * in, then settles it back to EndScale in a short bounce. Activate zeroes the scale and starts
- * StartEffect by name as a coroutine, so subclasses change the whole sequence by overriding that
- * one method. The shared time field drives each phase and is set back to zero between phases.
+ * in, then settles it back to EndScale in a short bounce. Activate zeroes the scale and time and
+ * starts StartEffect by name as a coroutine, so subclasses change the whole sequence by overriding
+ * that one method. The shared time field drives each phase and is set back to zero between phases.
  */
 using UnityEngine;
 using System.Collections;
@@ -17,7 +17,7 @@ public class TikiScaleAndFadeState : State {
 	public float BounceBackDuration = 0.2f;		/*!< Duration of bounce.					*/
 
 	/// <summary>
-	/// Shared with subclasses; the intro loop here starts from its current value, not from zero.
+	/// Shared with subclasses; Activate sets it back to zero, so each run starts its intro anew.
 	/// </summary>
 	protected float time = 0.0f;				/*!< Timer used to liniarly increment effect.*/
 						
@@ -25,6 +25,7 @@ public class TikiScaleAndFadeState : State {
 	public override void Activate () {
 
 		transform.localScale = new Vector3(0.0f, 0.0f, 0.0f);
+		time = 0.0f;
 
 		base.Activate ();
 		

@@ -22,8 +22,7 @@ public class TikiScaleAndFadeTitleState : TikiScaleAndFadeState {
 
 		float yoyoValue = EndScale + BounceAmount;
 
-		// time is not cleared before this loop, so it starts from the value left by any earlier
-		// run; after one full run it holds at least BounceBackDuration.
+		// time was cleared by Activate, so every run starts the intro from nothing.
 		while (time < IntroDuration) 
 		{
 			time += Time.deltaTime;

@@ -14,7 +14,8 @@ public class TriggerGameSave : MonoBehaviour
 	{
 		if (TikiGamePlayManager.Instance != null)
 		{
-			transform.active = TikiGamePlayManager.Instance.ShotState == ShotStates.Aiming;
+			// Only the texture hides, so Update goes on and shows it again at the next aim.
+			guiTexture.enabled = TikiGamePlayManager.Instance.ShotState == ShotStates.Aiming;
 		}
 	}
 }

@@ -64,7 +64,7 @@ public class Tweening
 	public static float None(float time, float offset, float delta, float duration)
 	{
 		// Don't move
-		return 0;
+		return offset;
 	}
 	
 	public static float Linear(float time, float offset, float delta, float duration)

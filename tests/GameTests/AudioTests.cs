@@ -48,7 +48,7 @@ public class AudioTests : GameTest
 	}
 
 	[Fact]
-	public void MasterVolumeAndFadeVolumesAreClampedToZeroToOne()
+	public void MasterVolumeAndFadeVolumesAreClampedToZeroToOneAndFadesKeepTheMasterScale()
 	{
 		AudioManager manager = Manager();
 		AudioSource music = Scenes.Sound("Music", 0.8f);
@@ -58,10 +58,17 @@ public class AudioTests : GameTest
 		Assert.Equal(0.8f, music.volume, 4);
 		manager.SetMasterVolume(-1);
 		Assert.Equal(0, music.volume);
+		manager.SetMasterVolume(0.5f);
 
 		AudioManager.Fade(-1, 2, 0.1f, "{all}");
 		EngineLoop.Run(0.2f);
 		Assert.True(ended > 0);
-		Assert.Equal(0.8f, music.volume, 4);
+		Assert.Equal(0.4f, music.volume, 4);
+
+		ended = -1;
+		AudioManager.Fade(1, 0.3f, 0, "Music");
+		EngineLoop.Step();
+		Assert.True(ended > 0);
+		Assert.Equal(0.12f, music.volume, 4);
 	}
 }

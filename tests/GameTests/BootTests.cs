@@ -43,6 +43,19 @@ public class BootTests : GameTest
 	}
 
 	[Fact]
+	public void WithoutAGamePlayManagerALaterSceneStillLoads()
+	{
+		Scenes.AddBoot(manager => manager.GamePlayManager = null);
+		EngineLoop.AddScene("Course1Hole16", () => Scenes.Boot().GamePlayManager = null);
+		EngineLoop.LoadScene("Boot");
+
+		Application.LoadLevel("Course1Hole16");
+		EngineLoop.Step();
+		Assert.Equal("Course1Hole16", Application.loadedLevelName);
+		Assert.True(GameManager.IsInitailized);
+	}
+
+	[Fact]
 	public void TestModeStartsAOnePlayerSessionWithOnlyTheTestHole()
 	{
 		EngineLoop.AddScene("Boot", () => Scenes.Boot(true).GetComponent<TikiGameInitializer>().TestLevel = "TestHole");

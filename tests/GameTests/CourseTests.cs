@@ -143,6 +143,7 @@ public class CourseTests : GameTest
 		entry.SendMessage("OnTriggerEnter", ball.collider);
 		Assert.True(ball.active);
 		Assert.False(entry.audio.isPlaying);
+		AssertNear(new Vector3(0, 0, 3), ball.rigidbody.velocity);
 
 		Player(0).TotalGems = 15;
 		foreach (float speed in new[] { 3f, 7f })

@@ -146,6 +146,20 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
+	public void J16APathsFirstLegStartsWhereItsTargetIs()
+	{
+		PathManager path = Scenes.Make("Mover", null, typeof(PathManager)).GetComponent<PathManager>();
+		path.Target = path.transform;
+		path.transform.position = new Vector3(0, 0, 4);
+		path.AddWayPoint(new WayPoint(new Vector3(0, 0, 8), 1));
+		EngineLoop.Step();
+		path.Play();
+		EngineLoop.Run(0.5f);
+
+		AssertNear(new Vector3(0, 0, 6), path.transform.position, 0.2f);
+	}
+
+	[Fact]
 	public void J17AimedShotLeavesAlongItsFacingCountsAndRecords()
 	{
 		Scenes.PlayHole(1);
@@ -191,26 +205,29 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J19AFallOrANoBallZonePutsTheBallBackAtItsStrokeStart()
+	public void J19AFallOrANoBallZonePutsTheBallBackAtItsStrokeStartAndTheNextPlayerAims()
 	{
-		Scenes.PlayHole(1);
+		Scenes.PlayHole(2);
 		GameObject ball = Ball(0);
 		Shoot(1);
 		ball.transform.position = new Vector3(0, -11, 0);
 		EngineLoop.Step();
 
-		AssertNear(Tee, ball.transform.position);
+		AssertNear(Tee - new Vector3(0.333f, 0, 0), ball.transform.position);
 		Assert.True(((Stroke)Player(0).Strokes[0]).CourseOut);
 		Assert.Equal(1, ball.GetComponent<ParticleEmitter>().particleCount);
 		Assert.True(Playing("Ball Redrop"));
+		EngineLoop.Step();
+		Assert.Same(Ball(1), Play.ActiveBall);
 
+		ball = Ball(1);
 		Shoot(1);
 		EngineLoop.Run(0.2f);
 		Scenes.Make("Water", null, typeof(NoBallZone)).SendMessage("OnCollisionEnter", new Collision(ball, Vector3.zero));
 		AssertNear(Tee, ball.transform.position);
-		Assert.True(((Stroke)Player(0).Strokes[1]).CourseOut);
+		Assert.True(((Stroke)Player(1).Strokes[0]).CourseOut);
 		Assert.True(Playing("Ball Splash"));
-		Assert.Equal(3, Player(0).Strokes.Count);
+		Assert.Equal(2, Player(0).Strokes.Count);
 	}
 
 	[Fact]

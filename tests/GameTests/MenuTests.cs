@@ -46,10 +46,26 @@ public class MenuTests : GameTest
 		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 
+	[Fact]
+	public void AFadeOfNoDurationEndsAtOnceOnItsEndColour()
+	{
+		SceneFader fader = Scenes.Load(() => Scenes.Fader());
+		int ended = 0;
+		fader.SceneFadeEnd += (sender, time) => ended++;
+		fader.FadeDuration = 0;
+		EngineLoop.Step();
+
+		fader.Fade(FadeDirections.Forward);
+		EngineLoop.Step();
+		Assert.Equal(1, ended);
+		Assert.Equal(Color.clear, fader.TargetGUITexture.color);
+	}
+
 	[Theory]
-	[InlineData(FadeTexture.FadeModes.ToOpaque, FadeTexture.AudioFadeModes.FadeIn, 0, 0.5f)]
-	[InlineData(FadeTexture.FadeModes.ToTransparent, FadeTexture.AudioFadeModes.FadeOut, 0.5f, 0)]
-	public void ATextureFadesInItsColourThenHidesAndLoadsItsLevel(FadeTexture.FadeModes mode, FadeTexture.AudioFadeModes audio, float from, float to)
+	[InlineData(FadeTexture.FadeModes.ToOpaque, FadeTexture.AudioFadeModes.FadeIn, 0, 0.5f, false)]
+	[InlineData(FadeTexture.FadeModes.ToOpaque, FadeTexture.AudioFadeModes.FadeIn, 0, 0.5f, true)]
+	[InlineData(FadeTexture.FadeModes.ToTransparent, FadeTexture.AudioFadeModes.FadeOut, 0.5f, 0, false)]
+	public void ATextureFadesInItsColourThenHidesAndLoadsItsLevel(FadeTexture.FadeModes mode, FadeTexture.AudioFadeModes audio, float from, float to, bool playing)
 	{
 		FadeTexture fade = Scenes.Load(() =>
 		{
@@ -59,6 +75,10 @@ public class MenuTests : GameTest
 			built.AudioFadeMode = audio;
 			built.FadeOnStart = mode == FadeTexture.FadeModes.ToTransparent;
 			test.Target = built.FadeOnStart ? new GameObject("Other") : built.gameObject;
+			if (playing)
+			{
+				built.AudioClip.Play();
+			}
 			return built;
 		});
 		GUITexture texture = fade.Texture;
@@ -191,10 +211,14 @@ public class MenuTests : GameTest
 		EngineLoop.Step();
 
 		newGame.SendMessage("OnMouseDown");
+		GameSession seen = null;
+		fader.SceneFadeEnd += (sender, time) => seen = GameManager.Instance.CurrentSession;
+		newGame.SendMessage("OnMouseDown");
 		EngineLoop.Run(0.9f);
 		Assert.Null(GameManager.Instance.CurrentSession);
 		EngineLoop.Run(0.2f);
 		GameSession session = GameManager.Instance.CurrentSession;
+		Assert.True(seen == null || seen == session, "a second session was started");
 		Assert.Equal(3, session.Players.Count);
 		Assert.Equal("TitleScreen", session.CurrentLevel.UnityName);
 		Assert.Equal(DateTime.Now, session.LastPlayedDate, TimeSpan.FromMinutes(1));

@@ -152,10 +152,35 @@ public class ReplayTests : GameTest
 		replay.Seek(0.25f);
 		EngineLoop.Run(0.2f);
 		Assert.Equal(0.25f, box.transform.position.x, 3);
+		replay.Play();
+		EngineLoop.Run(0.2f);
+		Assert.Equal(0.2f, box.transform.position.x, 0.03f);
 		replay.Seek(1.5f);
 
 		Assert.Equal(PlaybackStates.Stopped, replay.State);
 		Assert.True(box.animation.isPlaying);
-		Assert.Equal(new[] { "started", "marker 0.3", "paused", "seeked", "stopped", "seeked" }, events);
+		Assert.Equal(new[] { "started", "marker 0.3", "paused", "seeked", "started", "stopped", "seeked" }, events);
+	}
+
+	[Fact]
+	public void TargetsKeepTheirIdsWhenAnotherLeaves()
+	{
+		ReplayManager replay = Scenes.Make("Replay", null, typeof(ReplayManager)).GetComponent<ReplayManager>();
+		GameObject first = Scenes.Make("First", null, typeof(TransformReplayTarget));
+		GameObject box = Scenes.Make("Box", null, typeof(Rigidbody), typeof(TransformReplayTarget));
+		box.rigidbody.velocity = Vector3.right;
+		EngineLoop.Step();
+		first.GetComponent<TransformReplayTarget>().Unregister();
+		GameObject late = Scenes.Make("Late", null, typeof(Rigidbody), typeof(TransformReplayTarget));
+		late.rigidbody.velocity = Vector3.up;
+		EngineLoop.Step();
+		replay.StartRecording();
+		EngineLoop.Run(1f);
+		replay.StopRecording();
+
+		replay.Play();
+		EngineLoop.Run(0.5f);
+		Assert.Equal(0.55f, box.transform.position.x, 0.03f);
+		Assert.Equal(0.5f, late.transform.position.y, 0.03f);
 	}
 }

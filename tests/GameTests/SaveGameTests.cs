@@ -96,10 +96,14 @@ public class SaveGameTests : GameTest
 		Assert.True(update.gameObject.active);
 		Scenes.Fire();
 		EngineLoop.Step();
-		Assert.False(button.active);
+		Assert.False(button.guiTexture.enabled);
 		update.transform.Find("Yes").SendMessage("OnMouseUp");
 		Assert.False(update.gameObject.active);
 		Assert.Contains("<Value>1</Value>", File.ReadAllText(file));
+
+		Player(0).Ball.Model.transform.position = new Vector3(0, -11, 0);
+		EngineLoop.Run(0.04f);
+		Assert.True(button.guiTexture.enabled);
 	}
 
 	[Fact]

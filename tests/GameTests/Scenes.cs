@@ -412,7 +412,7 @@ public static class Scenes
 	/// </summary>
 	public static void SaveDialogs()
 	{
-		Make("Save Game", GameObject.Find("HUD").transform, typeof(TriggerGameSave));
+		Make("Save Game", GameObject.Find("HUD").transform, typeof(GUITexture), typeof(TriggerGameSave));
 		GameObject dialog = State("NewSaveGameDialog", null);
 		dialog.AddComponent<SaveGameDialog>();
 		GameObject name = Make("Game Name", dialog.transform, typeof(GUIText), typeof(TextInput));
