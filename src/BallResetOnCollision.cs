@@ -13,21 +13,16 @@ public class BallResetOnCollision : UnityEngine.MonoBehaviour
 
 	public void OnCollisionEnter(UnityEngine.Collision collision)
 	{
-		int num = 0;
 		UnityEngine.Vector3 velocity = this.target.rigidbody.velocity;
-		velocity.x = (float)num;
+		velocity.x = 0f;
 		this.target.rigidbody.velocity = velocity;
-		num = 0;
 		UnityEngine.Vector3 velocity2 = this.target.rigidbody.velocity;
-		velocity2.y = (float)num;
+		velocity2.y = 0f;
 		this.target.rigidbody.velocity = velocity2;
-		num = 0;
 		UnityEngine.Vector3 velocity3 = this.target.rigidbody.velocity;
-		velocity3.z = (float)num;
+		velocity3.z = 0f;
 		this.target.rigidbody.velocity = velocity3;
-		UnityEngine.Component ball = this.target;
-		UnityEngine.Vector3 vector = new UnityEngine.Vector3(45.33625f, 28.57829f, 23.90602f);
-		ball.transform.position = vector;
+		this.target.transform.position = new UnityEngine.Vector3(45.33625f, 28.57829f, 23.90602f);
 		UnityScript.Lang.UnityRuntimeServices.Invoke(this.target.GetComponentInChildren(typeof(UnityEngine.ParticleEmitter)), "Emit", new object[0], typeof(UnityEngine.MonoBehaviour));
 		this.target.audio.Play();
 		if (collision.relativeVelocity.magnitude > 1f)
