@@ -102,16 +102,13 @@ public class AudioManager : MonoBehaviour {
 		}
 	
 		masterVolume = volume;
-		// Dividing by 1 leaves the master value as it is, so each volume is InitVolume times
-		// master: 0.8 at master 0.5 gives 0.4.
-		float turnToScale = masterVolume / 1;
 		
 		//muda volume de cada audio registrado
 		foreach(AudioEntry audio in registeredAudio.Values)
 		{
 			if(audio.Source != null)
 			{
-				audio.Source.volume = audio.InitVolume * turnToScale ;
+				audio.Source.volume = audio.InitVolume * masterVolume;
 			}
 		}
 	}

@@ -95,14 +95,12 @@ public class EndScreenManager : MonoBehaviour
 	
 	protected void InstantiatePlayer(TikiPlayer player, Vector3 position) 
 	{
-		Vector3 loc;
 		Quaternion norot;
 		norot = new Quaternion();
-		loc = position;
 		norot.eulerAngles = new Vector3(0,0,0);
 				
 		if(TikiLevelManager.Instance != null && TikiLevelManager.Instance.GolfBallNormal != null) {
-			player.Ball.Model = (GameObject)Instantiate(TikiLevelManager.Instance.GolfBallNormal, loc, norot );
+			player.Ball.Model = (GameObject)Instantiate(TikiLevelManager.Instance.GolfBallNormal, position, norot );
 			player.Ball.Model.active = false;
 			player.Ball.Model.transform.Find("ball").renderer.material.mainTexture = MaskManager.GetMaskDataById(player.MaskId).GetBallTexture();
 			player.Ball.Model.transform.Find("mask").renderer.material.mainTexture = MaskManager.GetMaskDataById(player.MaskId).GetTextureByEmotion(MaskEmotions.Normal);

@@ -51,10 +51,10 @@ public class SceneFader : MonoBehaviour
 
 		t.transform.position = new Vector3(t.transform.position.x, t.transform.position.y, TextureDepth);
 		t.transform.localScale = new Vector3(100.0f, 100.0f, 100.0f);
-		t.texture = new Texture2D(32, 32, TextureFormat.RGB24, false) as Texture;
+		t.texture = new Texture2D(32, 32, TextureFormat.RGB24, false);
 
-		((GUITexture)t).color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
-		((GUITexture)t).enabled = false;
+		t.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
+		t.enabled = false;
 
 		if (FadeOnStart)
 		{
@@ -84,12 +84,12 @@ public class SceneFader : MonoBehaviour
 			SceneFadeBegin(this, Time.time);
 		}
 
-		((GUITexture)t).enabled = true;
+		t.enabled = true;
 
 		Color beginColor = (direction == FadeDirections.Forward ? BeginColor : EndColor);
 		Color endColor = (direction == FadeDirections.Forward ? EndColor : BeginColor);
 
-		((GUITexture)t).color = new Color(beginColor.r, beginColor.g, beginColor.b, beginColor.a);
+		t.color = new Color(beginColor.r, beginColor.g, beginColor.b, beginColor.a);
 
 		float time = 0.0f;
 		float elapsed = 0.0f;
@@ -141,7 +141,7 @@ public class SceneFader : MonoBehaviour
 
 		if (DisableCoverOnFinish)
 		{
-			((GUITexture)t).enabled = false;
+			t.enabled = false;
 		}
 
 		if (SceneFadeEnd != null)

@@ -75,8 +75,7 @@ public class ScoreSheetCalculator : MonoBehaviour
             }
 
             Quaternion angleZero = new Quaternion();
-            Vector3 vecZero = new Vector3(0, 0, 0);
-            angleZero.eulerAngles = vecZero;
+            angleZero.eulerAngles = new Vector3(0, 0, 0);
 
             // Find the variable offsets
             gridOffsetX = (GridEndX - GridStartX) / 17.0f;
@@ -165,7 +164,7 @@ public class ScoreSheetCalculator : MonoBehaviour
         // Center the Score Sheet
         Objects.transform.localPosition = new Vector3(
             Objects.transform.localPosition.x,
-            Objects.transform.localPosition.y + (((float) numPlayers) * sheetOffsetY),
+            Objects.transform.localPosition.y + numPlayers * sheetOffsetY,
             Objects.transform.localPosition.z);
     }
 

@@ -196,9 +196,7 @@ public class StateManager : MonoBehaviour
 	{
 		if(stateList.ContainsKey(name))
 		{
-			State buffer = (State) stateList[name];
-			
-			return buffer;
+			return (State) stateList[name];
 		}
 		
 		return null;

@@ -18,7 +18,7 @@ public class TestBehaviour : MonoBehaviour {
 		clone = (GameObject)Instantiate(Target, Target.transform.position, Target.transform.rotation);
 
 		SmoothFollow script = (SmoothFollow)MainCamera.GetComponent(typeof(SmoothFollow));
-		script.target = (Transform)clone.transform;
+		script.target = clone.transform;
 
 		clone.rigidbody.velocity = clone.transform.TransformDirection(new Vector3(0, 0, 20));
 	}

@@ -31,8 +31,7 @@ public class TikiGameDataManager : MonoBehaviour, IGameDataManager
 	{
 		if (!(gameDocument.Data is GameSessionCollection))
 		{
-			GameSessionCollection gsc = new GameSessionCollection();
-			gameDocument.Data = gsc;
+			gameDocument.Data = new GameSessionCollection();
 		}
 	}
 

@@ -143,7 +143,7 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
 		PlayerName = hUD.Find("Player Name").gameObject.guiText;
 		GemCount = hUD.Find("Gem Group").Find("Gem Count").gameObject.guiText;
 		PowerMeter = hUD.Find("Power Meter");
-		CameraIcon = (GUITexture)(hUD.Find("Camera Icon").gameObject.GetComponent(typeof(GUITexture)));
+		CameraIcon = (GUITexture)hUD.Find("Camera Icon").gameObject.GetComponent(typeof(GUITexture));
 		MaskIcon = (GUITexture)hUD.Find("Mask Icon").gameObject.GetComponent(typeof(GUITexture));
 		HoleCameraTarget = Flag.transform.Find("target");
 		
@@ -670,8 +670,7 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
 	//run logic for ending a shot of a ball
     void EndShot(GameObject ball)
     {
-        Rigidbody rigidbody = ball.rigidbody;
-        rigidbody.velocity = new Vector3(0, 0, 0);
+        ball.rigidbody.velocity = new Vector3(0, 0, 0);
         ball.rigidbody.Sleep();
 		foreach(TikiPlayer player in GameManager.Instance.CurrentSession.Players)
 		{

@@ -464,8 +464,7 @@ public class TikiLevelManager : MonoBehaviour, ILevelManager
 					Vector3 position = new Vector3( 
 						hole.StartPosition.X, hole.StartPosition.Y, hole.StartPosition.Z );
 					Quaternion rotation = new Quaternion( );
-					Vector3 anAngle2 = new Vector3(hole.StartRotation.X, hole.StartRotation.Y, hole.StartRotation.Z);
-					rotation.eulerAngles = anAngle2;
+					rotation.eulerAngles = new Vector3(hole.StartRotation.X, hole.StartRotation.Y, hole.StartRotation.Z);
 					
 					if( GameManager.Instance.CurrentSession.Players.Count > 1 )
 					{
@@ -481,8 +480,7 @@ public class TikiLevelManager : MonoBehaviour, ILevelManager
 						
 						position = new Vector3( 
 							gameVector.X, gameVector.Y, gameVector.Z );
-						Vector3 anAngle = new Vector3(gameVector3.X, gameVector3.Y, gameVector3.Z);
-						rotation.eulerAngles = anAngle;
+						rotation.eulerAngles = new Vector3(gameVector3.X, gameVector3.Y, gameVector3.Z);
 					}
 					else if( !GameManager.Instance.IsLoadedGame )
 					{
