@@ -165,7 +165,7 @@ public class AudioManager : MonoBehaviour {
 		
 		// The change in volume, taken from the clamped values so the tween ends on endVolume;
 		// begin 0 and end 1 give 1.
-		float currentVolume = endVolume-beginVolume;
+		float volumeChange = endVolume-beginVolume;
 		
 		//parser dos audios requeridos
 		AudioEntry[] audioList = GetAudioEntryList(fadeList);
@@ -192,7 +192,7 @@ public class AudioManager : MonoBehaviour {
 			}
 			
 			//Tweening!
-			currentfadeVolume = currentTime < duration ? Tweening.Tween(AudioFadeType, currentTime, beginVolume, currentVolume, duration) : endVolume;
+			currentfadeVolume = currentTime < duration ? Tweening.Tween(AudioFadeType, currentTime, beginVolume, volumeChange, duration) : endVolume;
 			
 			//muda volume de cada audio registrado
 			foreach(AudioEntry audio in audioList)
@@ -223,7 +223,7 @@ public class AudioManager : MonoBehaviour {
 			return AudioEntryList;
 		}
 		
-		ArrayList entryList= new ArrayList();
+		ArrayList audioNames= new ArrayList();
 		
 		//separa os audios e adiciona em uma arraylist que retorna as instancias que estao de acordo com os nomes
 		string[] audios = audioList.Split(new char[]{';'});
@@ -231,23 +231,23 @@ public class AudioManager : MonoBehaviour {
 		{
 			if(audioName.Length > 0)
 			{
-				entryList.Add(audioName);
+				audioNames.Add(audioName);
 			}
 		}
 		
 		//Converte a arraylist de string para audioEntry
-		ArrayList entryEntryList = new ArrayList();
-		foreach(string audioName in entryList)
+		ArrayList entries = new ArrayList();
+		foreach(string audioName in audioNames)
 		{
 			// The Hashtable indexer gives null for a missing key, so unknown names are skipped
 			// without an error.
 			if(registeredAudio[audioName] is AudioEntry)
 			{
-				entryEntryList.Add((AudioEntry)registeredAudio[audioName]);
+				entries.Add((AudioEntry)registeredAudio[audioName]);
 			}
 		}
 		
-		return (AudioEntry[])entryEntryList.ToArray(typeof(AudioEntry));
+		return (AudioEntry[])entries.ToArray(typeof(AudioEntry));
 		
 	}
 	

@@ -96,7 +96,7 @@ public class MaskManager:MonoBehaviour {
     {
         if((TikiGamePlayManager.Instance!=null && TikiGamePlayManager.Instance.IsPlaying) || EndScreenManager.IsEnd) {
             Transform maskTransform=null;
-             float maskScale;
+             float maskHeight;
              switch(state) {
                 
                  case MaskStates.Idle:
@@ -104,8 +104,8 @@ public class MaskManager:MonoBehaviour {
                          maskTransform = player.Ball.Model.transform.Find("mask");
 
                          maskTransform.renderer.material.mainTexture = GetMaskDataById(player.MaskId).GetTextureByEmotion(MaskEmotions.Normal);
-                         maskScale = maskTransform.localScale.x < (instance.MaskBallScale.x/2) ? 125 : 500;
-                         maskTransform.localPosition = new Vector3(maskTransform.localPosition.x, maskScale, maskTransform.localPosition.z);
+                         maskHeight = maskTransform.localScale.x < (instance.MaskBallScale.x/2) ? 125 : 500;
+                         maskTransform.localPosition = new Vector3(maskTransform.localPosition.x, maskHeight, maskTransform.localPosition.z);
 
                          maskTransform.transform.localEulerAngles = new Vector3(0, -180, 270);
 

@@ -17,7 +17,7 @@ public class SceneFader : MonoBehaviour
 	public float		EndVolume;
 	public string		FadeAudioList;
 
-	private GUITexture t;
+	private GUITexture fadeTexture;
 	private bool isFading = false;
 
 	public bool IsFading
@@ -47,14 +47,14 @@ public class SceneFader : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		t = TargetGUITexture;
+		fadeTexture = TargetGUITexture;
 
-		t.transform.position = new Vector3(t.transform.position.x, t.transform.position.y, TextureDepth);
-		t.transform.localScale = new Vector3(100.0f, 100.0f, 100.0f);
-		t.texture = new Texture2D(32, 32, TextureFormat.RGB24, false);
+		fadeTexture.transform.position = new Vector3(fadeTexture.transform.position.x, fadeTexture.transform.position.y, TextureDepth);
+		fadeTexture.transform.localScale = new Vector3(100.0f, 100.0f, 100.0f);
+		fadeTexture.texture = new Texture2D(32, 32, TextureFormat.RGB24, false);
 
-		t.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
-		t.enabled = false;
+		fadeTexture.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
+		fadeTexture.enabled = false;
 
 		if (FadeOnStart)
 		{
@@ -64,7 +64,7 @@ public class SceneFader : MonoBehaviour
 
 	public void Fade( FadeDirections direction )
 	{
-		if (t != null)
+		if (fadeTexture != null)
 		{
 			// A new fade takes over from one still running.
 			StopCoroutine("BeginFade");
@@ -84,12 +84,12 @@ public class SceneFader : MonoBehaviour
 			SceneFadeBegin(this, Time.time);
 		}
 
-		t.enabled = true;
+		fadeTexture.enabled = true;
 
 		Color beginColor = (direction == FadeDirections.Forward ? BeginColor : EndColor);
 		Color endColor = (direction == FadeDirections.Forward ? EndColor : BeginColor);
 
-		t.color = new Color(beginColor.r, beginColor.g, beginColor.b, beginColor.a);
+		fadeTexture.color = new Color(beginColor.r, beginColor.g, beginColor.b, beginColor.a);
 
 		float time = 0.0f;
 		float elapsed = 0.0f;
@@ -97,7 +97,7 @@ public class SceneFader : MonoBehaviour
 		float redDiff = endColor.r - beginColor.r;
 		float greenDiff = endColor.g - beginColor.g;
 		float blueDiff = endColor.b - beginColor.b;
-		float alpaDiff = endColor.a - beginColor.a;
+		float alphaDiff = endColor.a - beginColor.a;
 
 		float redCurrent = 0.0f;
 		float greenCurrent = 0.0f;
@@ -113,8 +113,8 @@ public class SceneFader : MonoBehaviour
 			AudioManager.Fade( beginningLevel, endLevel, FadeDuration, FadeAudioList );
 		}
 		
-		while (isFading && (t.color.r != endColor.r || t.color.g != endColor.g
-			|| t.color.b != endColor.b || t.color.a != endColor.a))
+		while (isFading && (fadeTexture.color.r != endColor.r || fadeTexture.color.g != endColor.g
+			|| fadeTexture.color.b != endColor.b || fadeTexture.color.a != endColor.a))
 		{			
 			time += Time.deltaTime;
 			elapsed = time - FadeDelay;
@@ -129,9 +129,9 @@ public class SceneFader : MonoBehaviour
 				redCurrent = Tweening.Tween(FadeType, elapsed, beginColor.r, redDiff, FadeDuration);
 				greenCurrent = Tweening.Tween(FadeType, elapsed, beginColor.g, greenDiff, FadeDuration);
 				blueCurrent = Tweening.Tween(FadeType, elapsed, beginColor.b, blueDiff, FadeDuration);
-				alphaCurrent = Tweening.Tween(FadeType, elapsed, beginColor.a, alpaDiff, FadeDuration);
+				alphaCurrent = Tweening.Tween(FadeType, elapsed, beginColor.a, alphaDiff, FadeDuration);
 				// The last step lands exactly on endColor, which ends the loop.
-				t.color = elapsed < FadeDuration ? new Color(redCurrent, greenCurrent, blueCurrent, alphaCurrent) : endColor;
+				fadeTexture.color = elapsed < FadeDuration ? new Color(redCurrent, greenCurrent, blueCurrent, alphaCurrent) : endColor;
 			}
 
 			yield return 0;
@@ -141,7 +141,7 @@ public class SceneFader : MonoBehaviour
 
 		if (DisableCoverOnFinish)
 		{
-			t.enabled = false;
+			fadeTexture.enabled = false;
 		}
 
 		if (SceneFadeEnd != null)

@@ -88,12 +88,12 @@ public class ScoreSheetCalculator : MonoBehaviour
 
             // Display Hole Labels and Data
             int coursePar = 0;
-            for (int y = 0; y < holeList.Count; y++)
+            for (int holeIndex = 0; holeIndex < holeList.Count; holeIndex++)
             {
-                Hole currentHole = (Hole) holeList[y];
-                int holeNumber = y + 1;
-                CreateLabel(holeNumber.ToString(), GridStartX + y * gridOffsetX, HoleNumberY, Data);
-                CreateLabel(currentHole.Par.ToString(), GridStartX + y * gridOffsetX, ParValueY, bottomTile.transform);
+                Hole currentHole = (Hole) holeList[holeIndex];
+                int holeNumber = holeIndex + 1;
+                CreateLabel(holeNumber.ToString(), GridStartX + holeIndex * gridOffsetX, HoleNumberY, Data);
+                CreateLabel(currentHole.Par.ToString(), GridStartX + holeIndex * gridOffsetX, ParValueY, bottomTile.transform);
                 coursePar += currentHole.Par;
             }
 
@@ -102,11 +102,11 @@ public class ScoreSheetCalculator : MonoBehaviour
 
             // Update the scores
 
-            for (int x = 0; x < session.Players.Count; x++)
+            for (int playerIndex = 0; playerIndex < session.Players.Count; playerIndex++)
             {
-                TikiPlayer player = (TikiPlayer) session.Players[x];
+                TikiPlayer player = (TikiPlayer) session.Players[playerIndex];
 
-                CreateLabel(player.Name, PlayerNameX, GridStartY + x * gridOffsetY, Data);
+                CreateLabel(player.Name, PlayerNameX, GridStartY + playerIndex * gridOffsetY, Data);
 
                 for (int holePos = 0; holePos < player.ScoreList.Count; holePos++)
                 {
@@ -115,18 +115,18 @@ public class ScoreSheetCalculator : MonoBehaviour
                     CreateLabel(
                         score.Value.ToString(),
                         GridStartX + holePos * gridOffsetX,
-                        GridStartY + x * gridOffsetY, 
+                        GridStartY + playerIndex * gridOffsetY, 
                         Data);
 
                     CreateLabel(
                         score.Gems.ToString(),
                         GridStartX + holePos * gridOffsetX,
-                        GridStartY + gridOffsetY / 2.0f + x * gridOffsetY, 
+                        GridStartY + gridOffsetY / 2.0f + playerIndex * gridOffsetY, 
                         Data);
                 }
 
-                CreateLabel(player.TotalScore.ToString(), StrokeTotalX, GridStartY + x * gridOffsetY, Data);
-                CreateLabel(player.TotalGems.ToString(), StrokeTotalX, GridStartY + gridOffsetY / 2.0f + x * gridOffsetY, Data);
+                CreateLabel(player.TotalScore.ToString(), StrokeTotalX, GridStartY + playerIndex * gridOffsetY, Data);
+                CreateLabel(player.TotalGems.ToString(), StrokeTotalX, GridStartY + gridOffsetY / 2.0f + playerIndex * gridOffsetY, Data);
             }
         }
     }

@@ -9,17 +9,17 @@ public class SpinBall : MonoBehaviour
 	void Update () {
 		if (Running)
 		{
-			Vector3 oldPos = new Vector3(0,0,0);
+			Vector3 velocity = new Vector3(0,0,0);
 			if (transform.parent.rigidbody != null)
 			{
-				oldPos = transform.parent.rigidbody.velocity;
+				velocity = transform.parent.rigidbody.velocity;
 			}
 
-			float speed = oldPos.magnitude * Factor; 
+			float speed = velocity.magnitude * Factor; 
 	
 			if ( speed > 0.0001f )
 			{
-				Vector3 rotationAxis = Vector3.Cross(oldPos, Vector3.up);
+				Vector3 rotationAxis = Vector3.Cross(velocity, Vector3.up);
 				transform.Rotate(rotationAxis, -speed, Space.World);
 			}
 		}

@@ -137,14 +137,14 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
 			yield return 0;
 		}
 		Transform gamePlay = LevelGUI.transform.Find("Game Play");
-		Transform hUD = gamePlay.Find("HUD");
+		Transform hud = gamePlay.Find("HUD");
 		
-		PlayerScore = hUD.Find("Player Score").gameObject.guiText;
-		PlayerName = hUD.Find("Player Name").gameObject.guiText;
-		GemCount = hUD.Find("Gem Group").Find("Gem Count").gameObject.guiText;
-		PowerMeter = hUD.Find("Power Meter");
-		CameraIcon = (GUITexture)hUD.Find("Camera Icon").gameObject.GetComponent(typeof(GUITexture));
-		MaskIcon = (GUITexture)hUD.Find("Mask Icon").gameObject.GetComponent(typeof(GUITexture));
+		PlayerScore = hud.Find("Player Score").gameObject.guiText;
+		PlayerName = hud.Find("Player Name").gameObject.guiText;
+		GemCount = hud.Find("Gem Group").Find("Gem Count").gameObject.guiText;
+		PowerMeter = hud.Find("Power Meter");
+		CameraIcon = (GUITexture)hud.Find("Camera Icon").gameObject.GetComponent(typeof(GUITexture));
+		MaskIcon = (GUITexture)hud.Find("Mask Icon").gameObject.GetComponent(typeof(GUITexture));
 		HoleCameraTarget = Flag.transform.Find("target");
 		
 		StartUp();
@@ -504,31 +504,31 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
                     ActiveBall.rigidbody.velocity = ActiveBall.transform.TransformDirection(Vector3.forward * ballSpeed);
 					if(ballSpeed >= speedShot)
 					{
-						AudioEntry speedShot = AudioManager.GetAudioEntryByName("Speed Shot");
-						if (speedShot != null && speedShot.Source != null)
+						AudioEntry speedShotSound = AudioManager.GetAudioEntryByName("Speed Shot");
+						if (speedShotSound != null && speedShotSound.Source != null)
 						{
-							speedShot.Source.Play();
+							speedShotSound.Source.Play();
 						}
-						AudioEntry midShot = AudioManager.GetAudioEntryByName("Mid Shot");
-						if (midShot != null && midShot.Source != null)
+						AudioEntry midShotSound = AudioManager.GetAudioEntryByName("Mid Shot");
+						if (midShotSound != null && midShotSound.Source != null)
 						{
-							midShot.Source.Play();
+							midShotSound.Source.Play();
 						}
 					}
 					else if(ballSpeed >= midShot)
 					{
-						AudioEntry midShot = AudioManager.GetAudioEntryByName("Mid Shot");
-						if (midShot != null && midShot.Source != null)
+						AudioEntry midShotSound = AudioManager.GetAudioEntryByName("Mid Shot");
+						if (midShotSound != null && midShotSound.Source != null)
 						{
-							midShot.Source.Play();
+							midShotSound.Source.Play();
 						}
 					}
 					else
 					{
-						AudioEntry putShot = AudioManager.GetAudioEntryByName("Put Shot");
-						if (putShot != null && putShot.Source != null)
+						AudioEntry putShotSound = AudioManager.GetAudioEntryByName("Put Shot");
+						if (putShotSound != null && putShotSound.Source != null)
 						{
-							putShot.Source.Play();
+							putShotSound.Source.Play();
 						}
 					}
                     currentPlayer.Ball.State = GolfBallStates.Normal;
@@ -613,10 +613,10 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
 							blur.blurAmount = blurAmt;
 						}
 						//show flames
-						TrailRenderer ps = (TrailRenderer)ActiveBall.transform.Find("flames").GetComponent(typeof(TrailRenderer));
-						if (ps != null && !ps.enabled)
+						TrailRenderer flames = (TrailRenderer)ActiveBall.transform.Find("flames").GetComponent(typeof(TrailRenderer));
+						if (flames != null && !flames.enabled)
 						{
-							ps.enabled = true;
+							flames.enabled = true;
 						}
 					}
 					else
@@ -680,14 +680,14 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
 				break;
 			}
 		}
-		TrailRenderer ps = null;
+		TrailRenderer flames = null;
 		if (ActiveBall != null)
         {
-            ps = (TrailRenderer)ActiveBall.transform.Find("flames").GetComponent(typeof(TrailRenderer));
+            flames = (TrailRenderer)ActiveBall.transform.Find("flames").GetComponent(typeof(TrailRenderer));
 		}
-        if (ps != null && ps.enabled)
+        if (flames != null && flames.enabled)
         {
-            ps.enabled = false;
+            flames.enabled = false;
         }
         if (currentPlayer.Ball.Model == ball)
         {
@@ -1021,10 +1021,10 @@ public class TikiGamePlayManager : MonoBehaviour, IGamePlayManager
         ReplayManager.Instance.AddPlaybackMarker(length);
         ReplayManager.Instance.OnPlaybackMarkerReached += new ReplayTimeChangedEventHandler(ReplayFinished);
         ReplayManager.Instance.Play();
-		AudioEntry aa = AudioManager.GetAudioEntryByName("Cheer 1");
-        if (aa != null && aa.Source != null)
+		AudioEntry cheerSound = AudioManager.GetAudioEntryByName("Cheer 1");
+        if (cheerSound != null && cheerSound.Source != null)
         {
-            aa.Source.Play();
+            cheerSound.Source.Play();
         }
     }
 

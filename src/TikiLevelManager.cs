@@ -475,12 +475,12 @@ public class TikiLevelManager : MonoBehaviour, ILevelManager
 					// A player who has not shot on the saved hole stays on its tee.
 					if( GameManager.Instance.IsLoadedGame && player.CurrentScore.Value > 0 )
 					{
-						GameVector3 gameVector = ( player != GameManager.Instance.CurrentSession.CurrentPlayer ) ? player.CurrentStroke.EndPosition : player.CurrentStroke.StartPosition;
-						GameVector3 gameVector3 = ( player != GameManager.Instance.CurrentSession.CurrentPlayer ) ? player.CurrentStroke.EndRotation : player.CurrentStroke.StartRotation;
+						GameVector3 savedPosition = ( player != GameManager.Instance.CurrentSession.CurrentPlayer ) ? player.CurrentStroke.EndPosition : player.CurrentStroke.StartPosition;
+						GameVector3 savedRotation = ( player != GameManager.Instance.CurrentSession.CurrentPlayer ) ? player.CurrentStroke.EndRotation : player.CurrentStroke.StartRotation;
 						
 						position = new Vector3( 
-							gameVector.X, gameVector.Y, gameVector.Z );
-						rotation.eulerAngles = new Vector3(gameVector3.X, gameVector3.Y, gameVector3.Z);
+							savedPosition.X, savedPosition.Y, savedPosition.Z );
+						rotation.eulerAngles = new Vector3(savedRotation.X, savedRotation.Y, savedRotation.Z);
 					}
 					else if( !GameManager.Instance.IsLoadedGame )
 					{

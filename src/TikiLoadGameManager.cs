@@ -151,23 +151,23 @@ public class TikiLoadGameManager : MonoBehaviour {
 	}
 	
 	protected static GameObject CreateRow(GameSession session) {
-		GameObject obj = null;
+		GameObject row = null;
 		
 		
 		if (instance.GameRow != null && Table != null) {
-			obj = (GameObject)Instantiate(instance.GameRow);
+			row = (GameObject)Instantiate(instance.GameRow);
 			
 			// Set parent gameobject
-			obj.transform.parent = Table;
+			row.transform.parent = Table;
 			
 			// Set position
-			obj.transform.localPosition = new Vector3(0, 0.26f, 0);
+			row.transform.localPosition = new Vector3(0, 0.26f, 0);
 		
 			// Set scaling
-			obj.transform.localScale = new Vector3(1, 1, 1);	
+			row.transform.localScale = new Vector3(1, 1, 1);	
 			
 			// Set text
-			Transform courseCell= obj.transform.Find("Course");
+			Transform courseCell= row.transform.Find("Course");
 			GUITexture course = (GUITexture)courseCell.gameObject.GetComponent(typeof(GUITexture));
 			switch(session.Description) {
 				case "Lono's Lagoon":
@@ -181,17 +181,17 @@ public class TikiLoadGameManager : MonoBehaviour {
 					break;
 			}
 			
-			GUIText name = (GUIText)obj.transform.Find("Name").gameObject.GetComponent(typeof(GUIText));
+			GUIText name = (GUIText)row.transform.Find("Name").gameObject.GetComponent(typeof(GUIText));
 			name.text = session.Name;
 			
-			GUIText players = (GUIText)obj.transform.Find("Players").gameObject.GetComponent(typeof(GUIText));
+			GUIText players = (GUIText)row.transform.Find("Players").gameObject.GetComponent(typeof(GUIText));
 			players.text = session.Players.Count.ToString();
 			
-			GUIText level = (GUIText)obj.transform.Find("Hole").gameObject.GetComponent(typeof(GUIText));
+			GUIText level = (GUIText)row.transform.Find("Hole").gameObject.GetComponent(typeof(GUIText));
 			level.text = session.CurrentLevel.Name;
 		}
 		
-		return obj;
+		return row;
 	}
 	
 }

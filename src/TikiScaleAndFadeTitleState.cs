@@ -11,12 +11,12 @@ public class TikiScaleAndFadeTitleState : TikiScaleAndFadeState {
 	protected override IEnumerator StartEffect () {
 
 		// Runs before the first yield, so the buttons are reset in the same frame as Activate.
-		Component[] comp = gameObject.GetComponentsInChildren(typeof(Button));
+		Component[] buttons = gameObject.GetComponentsInChildren(typeof(Button));
 
-		for(int i = 0, length = comp.Length; i < length; i ++){
+		for(int i = 0, length = buttons.Length; i < length; i ++){
 		
-			Button guiText = (Button)comp[i];
-			guiText.ResetTexture();
+			Button button = (Button)buttons[i];
+			button.ResetTexture();
 			 
 		} 
 
@@ -33,23 +33,23 @@ public class TikiScaleAndFadeTitleState : TikiScaleAndFadeState {
 			
 			float fd = Tweening.Tween (TweeningTypes.EaseInOutQuadratic,time,0.0f,0.5f,IntroDuration);
 			
-			Component[] comp2 = transform.gameObject.GetComponentsInChildren(typeof(GUITexture));
+			Component[] textures = transform.gameObject.GetComponentsInChildren(typeof(GUITexture));
 			
-			for(int i = 0, length = comp2.Length; i < length; i ++){
+			for(int i = 0, length = textures.Length; i < length; i ++){
 				
-				GUITexture guiText = (GUITexture)comp2[i];
-				if(guiText.tag != "NoFade"){
-					guiText.color = new Color(guiText.color.r,guiText.color.g,guiText.color.b,fd);
+				GUITexture texture = (GUITexture)textures[i];
+				if(texture.tag != "NoFade"){
+					texture.color = new Color(texture.color.r,texture.color.g,texture.color.b,fd);
 				}
 			}
 			
 			fd = Tweening.Tween (TweeningTypes.EaseInOutQuadratic,time,0.0f,1.0f,IntroDuration);
 			
-			Component[] tex = transform.gameObject.GetComponentsInChildren(typeof(GUIText));
+			Component[] texts = transform.gameObject.GetComponentsInChildren(typeof(GUIText));
 			
-			for(int i = 0, length = tex.Length; i < length; i ++){
+			for(int i = 0, length = texts.Length; i < length; i ++){
 				
-				GUIText guiText = (GUIText)tex[i];
+				GUIText guiText = (GUIText)texts[i];
 				
 				if(guiText.tag != "NoFade"){
 					guiText.material.color = new Color(guiText.material.color.r,guiText.material.color.g,guiText.material.color.b,fd);

@@ -30,8 +30,8 @@ public class TransformReplayTarget : ReplayTargetBase
 
 		Animation anime;
         Component[] anims = gameObject.GetComponentsInChildren(typeof(Animation));
-		int count = anims.Length;
-        for (int x = 0; x < count; x ++ )
+		int animationCount = anims.Length;
+        for (int x = 0; x < animationCount; x ++ )
 		{
             anime = (Animation)anims[x];
 			anime.Stop();
@@ -39,8 +39,8 @@ public class TransformReplayTarget : ReplayTargetBase
 
 		PhysicsRotater rotater;
 		Component[] rotaters = gameObject.GetComponentsInChildren(typeof(PhysicsRotater));
-		int count2 = rotaters.Length;
-        for (int x = 0; x < count2; x ++ )
+		int rotaterCount = rotaters.Length;
+        for (int x = 0; x < rotaterCount; x ++ )
 		{
             rotater = (PhysicsRotater)rotaters[x];
 			rotater.Running = false;
@@ -61,8 +61,8 @@ public class TransformReplayTarget : ReplayTargetBase
 
 		Animation anime;
 		Component[] anims = gameObject.GetComponentsInChildren(typeof(Animation));
-		int count = anims.Length;
-        for (int x = 0; x < count; x ++ )
+		int animationCount = anims.Length;
+        for (int x = 0; x < animationCount; x ++ )
 		{
             anime = (Animation)anims[x];
 			anime.Play();
@@ -70,8 +70,8 @@ public class TransformReplayTarget : ReplayTargetBase
 
 		PhysicsRotater rotater;
 		Component[] rotaters = gameObject.GetComponentsInChildren(typeof(PhysicsRotater));
-		int count2 = rotaters.Length;
-        for (int x = 0; x < count2; x ++ )
+		int rotaterCount = rotaters.Length;
+        for (int x = 0; x < rotaterCount; x ++ )
 		{
             rotater = (PhysicsRotater)rotaters[x];
 			rotater.Running = true;
