@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour
 	
 	private static bool isInitialized = false;
 	
-	public static bool IsInitailized
+	public static bool IsInitialized
 	{
 		get { return isInitialized; }
 	}

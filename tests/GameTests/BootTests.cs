@@ -15,7 +15,7 @@ public class BootTests : GameTest
 		Assert.StartsWith(Home, GameManager.Instance.GameDataFile);
 		GameSessionCollection sessions = Assert.IsType<GameSessionCollection>(DocumentManager.CurrentDocument.Data);
 		Assert.Empty(sessions.Sessions);
-		Assert.True(GameManager.IsInitailized);
+		Assert.True(GameManager.IsInitialized);
 
 		EngineLoop.Step();
 		Assert.Equal("Dralebex", Application.loadedLevelName);
@@ -52,7 +52,7 @@ public class BootTests : GameTest
 		Application.LoadLevel("Course1Hole16");
 		EngineLoop.Step();
 		Assert.Equal("Course1Hole16", Application.loadedLevelName);
-		Assert.True(GameManager.IsInitailized);
+		Assert.True(GameManager.IsInitialized);
 	}
 
 	[Fact]
@@ -75,6 +75,6 @@ public class BootTests : GameTest
 		Scenes.AddBoot(manager => manager.GameInitializer = manager.GetComponent<TikiPlayerManager>());
 
 		Assert.Throws<ApplicationException>(() => EngineLoop.LoadScene("Boot"));
-		Assert.False(GameManager.IsInitailized);
+		Assert.False(GameManager.IsInitialized);
 	}
 }

@@ -239,7 +239,7 @@ public class MenuTests : GameTest
 		Assert.True(EngineLoop.HasQuit);
 		Assert.Null(GameManager.Instance.CurrentSession);
 		Assert.Null(DocumentManager.CurrentDocument);
-		Assert.False(GameManager.IsInitailized);
+		Assert.False(GameManager.IsInitialized);
 
 		EngineLoop.LoadScene("Boot");
 		EngineLoop.Step();
