@@ -75,7 +75,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J15HoleSetUpPlacesBallsWithTheirMasksAndFinishRemovesThem()
+	public void HoleSetUpPlacesBallsWithTheirMasksAndFinishRemovesThem()
 	{
 		GameSession session = Scenes.PlayHole(2);
 
@@ -103,7 +103,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J16FlyOverFacesTheFlagUntilSkippedThenControlComesASecondLater()
+	public void FlyOverFacesTheFlagUntilSkippedThenControlComesASecondLater()
 	{
 		Scenes.PlayHole(1, false);
 		Transform camera = GameObject.Find("Main Camera").transform;
@@ -126,7 +126,7 @@ public class HolePlayTests : GameTest
 	[InlineData(false, false, 10)]
 	[InlineData(true, false, 7.75f)]
 	[InlineData(false, true, 3.25f)]
-	public void J16PathStopsReversesOrRestartsAtItsEnd(bool pingPong, bool loop, float z)
+	public void PathStopsReversesOrRestartsAtItsEnd(bool pingPong, bool loop, float z)
 	{
 		PathManager path = Scenes.Make("Mover", null, typeof(PathManager)).GetComponent<PathManager>();
 		int finished = 0;
@@ -146,7 +146,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J16APathsFirstLegStartsWhereItsTargetIs()
+	public void APathsFirstLegStartsWhereItsTargetIs()
 	{
 		PathManager path = Scenes.Make("Mover", null, typeof(PathManager)).GetComponent<PathManager>();
 		path.Target = path.transform;
@@ -160,7 +160,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J17AimedShotLeavesAlongItsFacingCountsAndRecords()
+	public void AimedShotLeavesAlongItsFacingCountsAndRecords()
 	{
 		Scenes.PlayHole(1);
 		Hold(0.2f, "left");
@@ -185,7 +185,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J18ARestingBallEndsTheShotButNotOnANoStopZoneAndTheNextPlayerAims()
+	public void ARestingBallEndsTheShotButNotOnANoStopZoneAndTheNextPlayerAims()
 	{
 		Scenes.PlayHole(2);
 		MoveFlag(3);
@@ -205,7 +205,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J19AFallOrANoBallZonePutsTheBallBackAtItsStrokeStartAndTheNextPlayerAims()
+	public void AFallOrANoBallZonePutsTheBallBackAtItsStrokeStartAndTheNextPlayerAims()
 	{
 		Scenes.PlayHole(2);
 		GameObject ball = Ball(0);
@@ -231,7 +231,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J20SinkingFinishesThePlayerThenTheNextPlaysAndAllInShowsTheScoreSheet()
+	public void SinkingFinishesThePlayerThenTheNextPlaysAndAllInShowsTheScoreSheet()
 	{
 		Scenes.PlayHole(2);
 		MoveFlag(3);
@@ -270,7 +270,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J21MasksSleepWakeOnTheShotAndReturnToTheirScale()
+	public void MasksSleepWakeOnTheShotAndReturnToTheirScale()
 	{
 		Scenes.PlayHole(1);
 		Transform mask = Ball(0).transform.Find("mask");
@@ -299,7 +299,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J21AHitMaskGrowsThenGoesBackToThePrefabScaleThoughMaskManagerWakesFirst()
+	public void AHitMaskGrowsThenGoesBackToThePrefabScaleThoughMaskManagerWakesFirst()
 	{
 		Scenes.PlayHole(1);
 		Transform mask = Ball(0).transform.Find("mask");
@@ -311,7 +311,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J22EscapeOpensTheGameMenuAndContinueClosesItAndMShowsTheDialog()
+	public void EscapeOpensTheGameMenuAndContinueClosesItAndMShowsTheDialog()
 	{
 		Scenes.PlayHole(1);
 		Hold(0.02f, "escape");
@@ -333,7 +333,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J23EqualsLoadsTheNextLevelOnlyInTestMode()
+	public void EqualsLoadsTheNextLevelOnlyInTestMode()
 	{
 		Scenes.PlayHole(1).Levels.Add(new Level("Next", "Next", false));
 		Hold(0.02f, "=");
@@ -345,7 +345,7 @@ public class HolePlayTests : GameTest
 	}
 
 	[Fact]
-	public void J23SkipLevelLoadsTheNextLevel()
+	public void SkipLevelLoadsTheNextLevel()
 	{
 		Scenes.PlayHole(1).Levels.Add(new Level("Next", "Next", false));
 		GameObject.Find("Skip Level").SendMessage("OnMouseDown");
