@@ -15,12 +15,10 @@ public class TikiScaleAndFadeOutState : TikiScaleAndFadeState {
 	/*! Controlls scaling and fading of the objects. */
 	protected override IEnumerator StartEffect () {
 
-		// time is cleared first, as Activate does, so a re-activation replays the full intro
-		// instead of starting at the value left by the outro.
-		time = 0.0f;
-
 		float yoyoValue = EndScale + BounceAmount;
 
+		// time was cleared by Activate, so a re-activation replays the full intro instead of
+		// starting at the value left by the outro.
 		while (time < IntroDuration) 
 		{
 			time += Time.deltaTime;
